@@ -265,7 +265,7 @@ public class InstallingPartState : WorkingOnComputerStateBase {
         if(m_orient == PartDesc.OrientationOption.SLOT_SPECIFIC_Y_180 || m_orient == PartDesc.OrientationOption.SLOT_SPECIFIC_Z_180) {
             m_updateFn = AnimateComponentStep;
             m_component.GetPartInstance().SetFlipped(m_slot.installFlipped);            
-        } else if(m_orient != PartDesc.OrientationOption.NONE) {
+        } else if(m_orient != PartDesc.OrientationOption.FIXED) {
             m_updateFn = OrientComponentStep;
             m_degrees = 0;
             m_lastMousePos = InputModule.GetLocalCursorPos();
