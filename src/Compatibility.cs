@@ -1,0 +1,8 @@
+/*
+ * Whether a part fits a saved computer.
+ */
+public enum Compatibility
+{
+	COMPATIBLE,
+	WONT_FIT
+}

@@ -1,0 +1,8 @@
+/*
+ * The key-binding menu panel.
+ */
+using UnityEngine;
+
+public class KeyBindingMenu : MonoBehaviour
+{
+}

@@ -1,0 +1,8 @@
+/*
+ * The options menu panel.
+ */
+using UnityEngine;
+
+public class OptionsMenu : MonoBehaviour
+{
+}

@@ -1,0 +1,6 @@
+/*
+ * Catalogue record of a processor.
+ */
+public class PartDescCPU : PartDesc
+{
+}

@@ -1,0 +1,6 @@
+/*
+ * Catalogue record of a water-cooling CPU block.
+ */
+public class PartDescCPUBlock : PartDesc
+{
+}

@@ -1,0 +1,6 @@
+/*
+ * Catalogue record of a computer case.
+ */
+public class PartDescCase : PartDesc
+{
+}

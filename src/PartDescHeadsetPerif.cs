@@ -1,0 +1,6 @@
+/*
+ * Catalogue record of a headset.
+ */
+public class PartDescHeadsetPerif : PartDesc
+{
+}

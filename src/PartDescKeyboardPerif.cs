@@ -1,0 +1,6 @@
+/*
+ * Catalogue record of a keyboard.
+ */
+public class PartDescKeyboardPerif : PartDesc
+{
+}

@@ -1,0 +1,6 @@
+/*
+ * Catalogue record of a microphone.
+ */
+public class PartDescMicrophonePerif : PartDesc
+{
+}

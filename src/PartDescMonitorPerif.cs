@@ -1,0 +1,6 @@
+/*
+ * Catalogue record of a monitor.
+ */
+public class PartDescMonitorPerif : PartDesc
+{
+}

@@ -1,0 +1,6 @@
+/*
+ * Catalogue record of a motherboard.
+ */
+public class PartDescMotherboard : PartDesc
+{
+}

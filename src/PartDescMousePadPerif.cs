@@ -1,0 +1,6 @@
+/*
+ * Catalogue record of a mouse pad.
+ */
+public class PartDescMousePadPerif : PartDesc
+{
+}

@@ -1,0 +1,6 @@
+/*
+ * Catalogue record of a mouse.
+ */
+public class PartDescMousePerif : PartDesc
+{
+}

@@ -1,0 +1,6 @@
+/*
+ * Catalogue record of a power supply.
+ */
+public class PartDescPSU : PartDesc
+{
+}

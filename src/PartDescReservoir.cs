@@ -1,0 +1,6 @@
+/*
+ * Catalogue record of a water-cooling reservoir.
+ */
+public class PartDescReservoir : PartDesc
+{
+}

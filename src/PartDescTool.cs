@@ -1,0 +1,6 @@
+/*
+ * Catalogue record of a tool, tool upgrade, program or USB drive.
+ */
+public class PartDescTool : PartDesc
+{
+}

@@ -1,0 +1,8 @@
+/*
+ * The hint shown while placing a water-cooling pipe node.
+ */
+using UnityEngine;
+
+public class PipeDepthHint : MonoBehaviour
+{
+}

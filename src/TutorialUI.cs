@@ -1,0 +1,8 @@
+/*
+ * The tutorial panel of the HUD.
+ */
+using UnityEngine;
+
+public class TutorialUI : MonoBehaviour
+{
+}

@@ -1,0 +1,37 @@
+/*
+ * Stand-in for UnityEngine.Events.UnityEvent: a list of listeners called in order by Invoke.
+ */
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.Events
+{
+    [Serializable]
+    public class UnityEvent
+    {
+        private List<UnityAction> m_calls = new List<UnityAction>();
+
+        public void AddListener(UnityAction call)
+        {
+            m_calls.Add(call);
+        }
+
+        public void RemoveListener(UnityAction call)
+        {
+            m_calls.Remove(call);
+        }
+
+        public void RemoveAllListeners()
+        {
+            m_calls.Clear();
+        }
+
+        public void Invoke()
+        {
+            foreach (UnityAction call in m_calls.ToArray())
+            {
+                call();
+            }
+        }
+    }
+}

@@ -1,0 +1,10 @@
+/* Stand-in for UnityEngine.HideInInspector: an editor attribute on a field. */
+using System;
+
+namespace UnityEngine
+{
+    [AttributeUsage(AttributeTargets.Field)]
+    public sealed class HideInInspector : Attribute
+    {
+    }
+}

@@ -1,0 +1,9 @@
+/* Stand-in for UnityEngine.Screen: the window size, settable by a host (1920x1080 by default). */
+namespace UnityEngine
+{
+    public static class Screen
+    {
+        public static int width { get; set; } = 1920;
+        public static int height { get; set; } = 1080;
+    }
+}
