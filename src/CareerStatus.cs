@@ -20,7 +20,6 @@ public class CareerStatus : MonoBehaviour
 	public int m_cash;
 	public float m_shares;
 	public bool m_hardMode;
-	public bool m_tutorialsOn = true;
 	public Calendar m_calendar = new Calendar();
 	public List<PartInstance> m_inventory = new List<PartInstance>();
 	public List<PartInstance> m_deliveries = new List<PartInstance>();
@@ -123,7 +122,7 @@ public class CareerStatus : MonoBehaviour
 
 	public bool WantsTutorial(GameTutorial tutorial)
 	{
-		return m_tutorialsOn && !m_tutorialsDone.Contains(tutorial);
+		return !m_tutorialsDone.Contains(tutorial);
 	}
 
 	// Ticks a tutorial off once its step is done.

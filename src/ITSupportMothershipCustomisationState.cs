@@ -1,23 +1,18 @@
 /*
- * The game state of the IT-support mothership customisation. ForceShowCustomisationEmail shows the
- * customisation e-mail once per progression.
+ * The IT-support mothership customisation (its game state itself is outside this project).
+ * ForceShowCustomisationEmail puts the customisation e-mail in the player's inbox unless it is
+ * already there.
  */
-using PCBS;
-
-public class ITSupportMothershipCustomisationState : State
+public static class ITSupportMothershipCustomisationState
 {
-    public override GameState GetState()
-    {
-        return GameState.DLC2_MothershipCustomisationState;
-    }
+    public const string c_customisationEmail = "CUSTOMISATION";
 
     public static void ForceShowCustomisationEmail()
     {
         ITSupportProgression progression = SceneOnlySingleton<ITSupportStoryDLC>.Instance.Progression;
-        if (!progression.m_customisationEmailShown)
+        if (!progression.m_inbox.Contains(c_customisationEmail))
         {
-            progression.m_customisationEmailShown = true;
-            MessageBox.Show("Email/CUSTOMISATION_SUBJECT".Localized(), "Email/CUSTOMISATION_BODY".Localized(), null);
+            progression.m_inbox.Add(c_customisationEmail);
         }
     }
 }

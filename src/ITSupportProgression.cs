@@ -1,11 +1,13 @@
 /*
  * The IT-support story's saved progress: easy-mode settings, onboarding messages seen, whether the
- * mothership customisation is unlocked and whether its e-mail has been shown.
+ * mothership customisation is unlocked, and the inbox of e-mails shown to the player (their ids).
  */
+using System.Collections.Generic;
+
 public class ITSupportProgression
 {
     public bool m_customisationUnlocked;
-    public bool m_customisationEmailShown;
+    public List<string> m_inbox = new List<string>();
 
     ITSupportEasyModeSettings m_easyModeData = new ITSupportEasyModeSettings();
     OnboardingData m_onboardingData = new OnboardingData();

@@ -5,10 +5,10 @@ using UnityEngine;
 
 public class InGameMenu : MonoBehaviour
 {
-    public ElraTor.DifficultySettingsMenu m_dlcDifficultyOptions;
+    public GameObject m_dlcDifficultyOptions;
 
     public static void OpenDLCDifficultyOptions()
     {
-        GameController.Get().SetCurrentState(new UIState(CommonUI.inGameMenu.m_dlcDifficultyOptions.gameObject));
+        GameController.Get().SetCurrentState(new UIState(CommonUI.inGameMenu.m_dlcDifficultyOptions));
     }
 }

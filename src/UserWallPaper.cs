@@ -21,8 +21,8 @@ public static class UserWallPaper
         }
         if (s_loadedPath != s_path || !s_texture)
         {
-            s_texture = new Texture2D(2, 2, TextureFormat.RGBA32, false);
-            s_texture.LoadImage(File.ReadAllBytes(s_path));
+            Texture2D texture = new Texture2D(2, 2, TextureFormat.RGBA32, false);
+            s_texture = texture.LoadImage(File.ReadAllBytes(s_path)) ? texture : null;
             s_loadedPath = s_path;
         }
         return s_texture;

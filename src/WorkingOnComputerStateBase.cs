@@ -1,6 +1,7 @@
 /*
  * Base of the states in which the player works on a PC case through a camera: the camera orbits
- * the case while the secondary input is held, and the HUD shows the state's interaction.
+ * the case while the secondary input is held, and the HUD shows the state's interaction with the
+ * camera controls.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -43,12 +44,14 @@ public abstract class WorkingOnComputerStateBase : State
         m_lastCursorPos = cursor;
     }
 
-    protected void SetInteractions(WorldInteraction interaction, bool cameraControls)
+    // Shows the interaction (if any) as the HUD prompt; unless it is to be shown alone, the camera
+    // controls are listed after it.
+    protected void SetInteractions(WorldInteraction interaction, bool alone)
     {
         List<WorldInteraction> interactions = new List<WorldInteraction>();
         if (interaction != null)
             interactions.Add(interaction);
-        if (cameraControls)
+        if (!alone)
             WorldInteraction.AddCameraControls(interactions);
         if (CommonUI.s_instance)
             CommonUI.ShowWorldInteractionInfo(interactions);

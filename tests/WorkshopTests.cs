@@ -36,14 +36,14 @@ public class WorkshopTests
     public void HudLaysOutPromptsAndCrosshair()
     {
         string output = Run("hud", "100", "60");
-        Assert.Contains("slot 1: [Mouse0] Prompt 1 x -100 y -400", output);
-        Assert.Contains("slot 2: [Mouse1] Prompt 2 x 40 y -400", output);
+        Assert.Contains("slot 1: [Mouse0] Prompt 1 at (-100.00, -400.00, 0.00)", output);
+        Assert.Contains("slot 2: [Mouse1] Prompt 2 at (40.00, -400.00, 0.00)", output);
         Assert.Contains("slot 3: cleared", output);
         Assert.Contains("slot 4: cleared", output);
         Assert.Contains("prompts moved down: y -200", output);
         Assert.Contains("prompts moved back: y -400", output);
-        Assert.Contains("crosshair: on at (960, 540)\nin-game menu open\ncrosshair: off", output);
-        Assert.Contains("in-game menu left\ncrosshair: on", output);
+        Assert.Contains("state WalkingState, crosshair on at (960.00, 540.00, 0.00)\nstate UI, crosshair off", output);
+        Assert.Contains("off at (960.00, 540.00, 0.00)\nstate WalkingState, crosshair on", output);
         Assert.Contains("back icon: none", output);
     }
 
@@ -62,22 +62,17 @@ public class WorkshopTests
     {
         string output = Run("cupboard", "carry");
         Assert.Contains("looking at Cupboard: [Mouse0] Store PC", output);
-        Assert.Contains("state: WalkingState", output);
-        Assert.Contains("stored: Stored PC, Carried PC", output);
-        Assert.Contains("hands free: yes", output);
-        Assert.Contains("storage UI: hidden", output);
+        Assert.Contains("state WalkingState; stored: Stored PC, Carried PC; hands free: True", output);
+        Assert.Contains("storage UI hidden", output);
     }
 
     [Fact]
     public void DeliveryBoxCollectsTheDeliveries()
     {
         string output = Run("delivery", "CPU_4C", "RAM_8GB");
-        Assert.Contains("mode: CAREER\nbox: shown, highlighted yes", output);
-        Assert.Contains("[Mouse0] Collect delivery", output);
-        Assert.Contains("state: UI", output);
-        Assert.Contains("manifest: shown, Quantel Q5 4-Core, Memrix Swift 8GB 3200MHz", output);
-        Assert.Contains("inventory: CPU_4C, RAM_8GB", output);
-        Assert.Contains("tutorial COLLECT_DELIVERY wanted: no", output);
+        Assert.StartsWith("box: shown, highlighted True\nlooking at Delivery box: [Mouse0] Collect delivery", output);
+        Assert.Contains("state UI; manifest shown: Quantel Q5 4-Core, Memrix Swift 8GB 3200MHz", output);
+        Assert.Contains("inventory: CPU_4C, RAM_8GB; COLLECT_DELIVERY tutorial wanted: False", output);
         Assert.EndsWith("box: hidden\n", output);
     }
 
@@ -100,7 +95,7 @@ public class WorkshopTests
         Program.Hold(PCBSInput.m_secondaryAction, false);
         Program.Press(PCBSInput.m_power);
         Assert.Equal(new[] { "DEFAULT", "ALTERNATIVE", "POWER" }, fired);
-        Assert.Equal("[Mouse0] HOLD_DEFAULT", Program.Prompts()[0]);
+        Assert.Equal("[Mouse0] HOLD_DEFAULT", Program.ShownPrompts()[0]);
     }
 
     public class Probe : MonoInteractable
@@ -139,9 +134,8 @@ public class WorkshopTests
     }
 
     [Theory]
-    [InlineData("empty", "storage UI: shown, lists Stored PC", "state: UI")]
-    [InlineData("empty", "sounds: cupboard open", "hands free: yes")]
-    [InlineData("holding", "looking at Cupboard: Put down what you are holding first", "state: WalkingState")]
+    [InlineData("empty", "storage UI shown: Stored PC; sounds: cupboard open", "state UI; stored: Stored PC; hands free: True")]
+    [InlineData("holding", "looking at Cupboard: Put down what you are holding first", "state WalkingState; stored: Stored PC; hands free: False")]
     public void CupboardOffersWhatTheHandsAllow(string hands, string expected, string state)
     {
         string output = Run("cupboard", hands);
@@ -153,9 +147,8 @@ public class WorkshopTests
     public void ItSupportBoxStaysHiddenWhileThePlayerIsNear()
     {
         string output = Run("delivery", "CPU_4C", "near");
-        Assert.Contains("mode: DLC_ITSUPPORT", output);
-        Assert.Contains("box: hidden\nplayer walks away\nbox: shown, highlighted yes\nlooking at Delivery box: [Mouse0] Collect delivery", output);
-        Assert.Contains("inventory: CPU_4C\n", output);
+        Assert.Contains("box: hidden\nbox: shown, highlighted True\nlooking at Delivery box: [Mouse0] Collect delivery", output);
+        Assert.Contains("inventory: CPU_4C;", output);
         Assert.Contains("box: hidden\nlooking at Delivery box: no prompt", Run("delivery"));
     }
 

@@ -213,7 +213,7 @@ public class WorldTests : IDisposable
         JALNOVEX_VideoWall_Interactable wall = Program.Interactable<JALNOVEX_VideoWall_Interactable>("Wall", new Vector3(0, 0, 3), w =>
         {
             w.fallbackTargetTexture = target;
-            w.wallPapers.Add(Sprite.Create(blue, new Rect(0, 0, 2, 2), Vector2.zero));
+            w.wallPapers.Add(Sprite.Create(blue, new Rect(0, 0, 2, 2), new Vector2(0.5f, 0.5f)));
         });
         Program.Step();
         Func<string> shown = () => WorkshopController.Get().VideoWallWallpaperIndex + " " + (target.m_pixels[5].r > 0.5f ? "red" : target.m_pixels[5].b > 0.5f ? "blue" : "black");
@@ -231,8 +231,8 @@ public class WorldTests : IDisposable
     public void LookoutSpotsNeedFreeHands()
     {
         Program.WorkshopScene(GameMode.FREEBUILD);
-        FD_GardenBench bench = Program.Interactable<FD_GardenBench>("Bench", new Vector3(0, 0, 3), b => Program.Serialized(b, "m_dayNightCycle", Program.Add<DayNightCycle>(new GameObject("Sun"))));
-        FD_ProjectorCouch couch = Program.Interactable<FD_ProjectorCouch>("Couch", new Vector3(2, 0, 3), null);
+        FD_GardenBench bench = Program.Lookout<FD_GardenBench>("InWorldActions/FD_GARDEN_BENCH", b => Program.Serialized(b, "m_dayNightCycle", Program.Add<DayNightCycle>(new GameObject("Sun"))));
+        FD_ProjectorCouch couch = Program.Lookout<FD_ProjectorCouch>("InWorldActions/FD_PROJECTOR_COUCH", c => { });
         WorkshopController.Get().m_carriedObject = new GameObject("Box");
         Assert.Empty(bench.GetInteractions().Concat(couch.GetInteractions()));
         WorkshopController.Get().m_carriedObject = null;

@@ -12,83 +12,58 @@ using UnityEngine;
 
 static partial class Program
 {
-    static readonly string[] s_upgradeIds = { "AutoBuild", "AutoStandOffs", "ScrewUpgrade", "InstallSpeedUpgrade", "InternalAutoConnect", "AutoConnect" };
-
-    // install PARTID [auto] [cancel] [UPGRADE...]: auto is AutoBuild and AutoStandOffs; cancel
-    // presses back once the part has slid in.
+    // install PARTID [auto] [cancel] [UPGRADE...]: auto is AutoBuild and AutoStandOffs.
     public static void Install(string[] args)
     {
-        Slot slot = InstallScene(args[0], Upgrades(args));
-        PartInstance part = CareerStatus.Get().GetInventory().First();
+        Slot slot = InstallScene(args[0], args.Skip(1).SelectMany(a => a == "auto" ? new[] { "AutoBuild", "AutoStandOffs" } : new[] { a }).ToList());
         Say("inventory: " + Inventory());
-        RunInstallState(new InstallingPartState(slot.GetComponentInParent<Case>(), Camera.main, part, slot), args.Contains("cancel"));
+        RunInstallState(new InstallingPartState(slot.GetComponentInParent<Case>(), Camera.main, CareerStatus.Get().GetInventory().First(), slot), args.Contains("cancel"));
         PrintInstallEnd(slot);
     }
 
-    // uninstall PARTID [UPGRADE...]: the part is in its slot, screwed, and is taken out.
+    // uninstall PARTID: the part, screwed in its slot and a little dirty, is taken out.
     public static void Uninstall(string[] args)
     {
-        Slot slot = InstallScene(args[0], Upgrades(args));
-        CareerStatus.Get().RemoveItemFromInventory(CareerStatus.Get().GetInventory().First());
+        Slot slot = InstallScene(args[0], new List<string>());
+        CareerStatus.Get().m_inventory.Clear();
         ComponentPC component = slot.InstantiatePart(new PartInstance(args[0]), false);
         component.GetPartInstance().SetFilth(0.5f);
         RunInstallState(InstallingPartState.UninstallState(slot.GetComponentInParent<Case>(), Camera.main, component), false);
         PrintInstallEnd(slot);
     }
 
-    static List<string> Upgrades(string[] args)
-    {
-        var upgrades = args.Where(a => s_upgradeIds.Contains(a)).ToList();
-        if (args.Contains("auto"))
-        {
-            upgrades.AddRange(new[] { "AutoBuild", "AutoStandOffs" });
-        }
-        return upgrades;
-    }
-
-    // The workshop for one part: the game controller, the career (the part in its inventory, the
-    // upgrades), the camera 1 unit in front of the case, a bench whose mains connector reaches the
-    // case, the case with a power supply's cable starts, a motherboard whose CPU has paste on and a
-    // slot for the part (a PCI slot on the board for a card); for an orientable part, a part in the
-    // next slot that it hits unless turned.
+    // The career (the part in its inventory, the upgrades), a camera in front of a case on a bench,
+    // cable ends in both, a board whose CPU has paste on and a slot for the part (on the board for
+    // a card); for an orientable part, a part in the next slot that it hits unless turned.
     public static Slot InstallScene(string partId, List<string> upgrades)
     {
+        HBPCCheckList.s_done.Clear();
         GameObject root = Inactive("Workshop");
         Add<GameController>(root, c => c.m_gameMode = GameMode.CAREER);
         Add<CareerStatus>(root, c => { c.m_upgrades = upgrades; c.m_inventory.Add(new PartInstance(partId)); });
-        GameObject cam = Inactive("Main Camera", root.transform);
+        GameObject cam = Live("Main Camera", root.transform, new Vector3(0, 0, -1));
         cam.tag = "MainCamera";
-        cam.transform.position = new Vector3(0, 0, -1);
         Add<Camera>(cam);
-        Activate(cam);
-        CommonUI.RotationIndicator = new GameObject("Rotation indicator");
-        CommonUI.RotationIndicator.SetActive(false);
+        CommonUI.RotationIndicator = Inactive("Rotation indicator");
         Add<SoundPlayer>(root, s =>
         {
             s.m_caseAttachMetalSounds = new[] { new AudioClip { name = "attach (metal)" } };
             s.m_caseRemoveMetalSounds = new[] { new AudioClip { name = "remove (metal)" } };
         });
-
-        GameObject bench = Inactive("Bench", root.transform);
-        Activate(bench);
+        GameObject bench = Live("Bench", root.transform, Vector3.zero);
         Add<WorkStation>(bench, w => w.m_connectors = new[] { Connector(bench.transform, "201", PowerConnector.Type.START) });
-        GameObject caseGo = Inactive("Case", bench.transform);
-        Activate(caseGo);
+        GameObject caseGo = Live("Case", bench.transform, Vector3.zero);
         Add<Case>(caseGo);
         Connector(caseGo.transform, "207", PowerConnector.Type.END);
-        foreach (string id in new[] { "115", "116", "117", "119", "122" })
-        {
-            Connector(caseGo.transform, id, PowerConnector.Type.START);
-        }
-        GameObject board = Inactive("Board", caseGo.transform);
-        Activate(board);
+        Connector(caseGo.transform, "115", PowerConnector.Type.START);
+        GameObject board = Live("Board", caseGo.transform, Vector3.zero);
         Motherboard mb = Add<Motherboard>(board);
-        Add<CPU>(Inactive("CPU", board.transform), c => c.m_thermalPasteApplied = true).gameObject.SetActive(true);
+        Add<CPU>(Live("CPU", board.transform, Vector3.zero), c => c.m_thermalPasteApplied = true);
 
         PartDesc desc = PartsDatabase.GetDesc(partId, null);
         Resources.Register(desc.m_assetPath, PartPrefab(desc));
         Slot slot = NewSlot(desc.m_type == PartDesc.Type.GPU ? board.transform : caseGo.transform, Vector3.zero);
-        slot.m_slotType = desc.m_type == PartDesc.Type.GPU ? Slot.SlotType.PCI : desc.m_type == PartDesc.Type.CASE_FAN || desc.m_type == PartDesc.Type.RADIATOR ? Slot.SlotType.CASE_COOLER : Slot.SlotType.NORMAL;
+        slot.m_slotType = desc.m_type == PartDesc.Type.GPU ? Slot.SlotType.PCI : desc.m_type == PartDesc.Type.CASE_FAN ? Slot.SlotType.CASE_COOLER : Slot.SlotType.NORMAL;
         if (slot.m_slotType == Slot.SlotType.PCI)
         {
             mb.gpuSlots.Add(slot);
@@ -96,7 +71,7 @@ static partial class Program
         if (desc.GetOrientable() != PartDesc.OrientationOption.FIXED)
         {
             Slot next = NewSlot(caseGo.transform, new Vector3(.3f, 0, 0));
-            Add<BoxCollider>(Add<ComponentPC>(Inactive("Fitted part", next.transform)).gameObject, b => b.size = new Vector3(.2f, .2f, .2f)).gameObject.SetActive(true);
+            Add<BoxCollider>(Add<ComponentPC>(Live("Fitted part", next.transform, Vector3.zero)).gameObject, b => b.size = new Vector3(.2f, .2f, .2f));
             next.RefreshComponent();
         }
         Activate(root);
@@ -104,69 +79,71 @@ static partial class Program
         return slot;
     }
 
+    static GameObject Live(string name, Transform parent, Vector3 position)
+    {
+        GameObject go = new GameObject(name);
+        go.transform.SetParent(parent, false);
+        go.transform.localPosition = position;
+        return go;
+    }
+
     static Slot NewSlot(Transform parent, Vector3 position)
     {
-        GameObject go = Inactive("Slot", parent);
-        go.transform.localPosition = position;
-        Activate(go);
-        return Add<Slot>(go);
+        return Add<Slot>(Live("Slot", parent, position));
     }
 
     static PowerConnector Connector(Transform parent, string id, PowerConnector.Type type)
     {
-        GameObject go = Inactive("Connector " + id, parent);
-        Activate(go);
-        return Add<PowerConnector>(go, c => { c.id = id; c.m_type = type; });
+        return Add<PowerConnector>(Live("Connector " + id, parent, Vector3.zero), c => { c.id = id; c.m_type = type; });
     }
 
-    // A part: a metal box whose collider leans to its right, two screws on its front, standoffs
-    // behind a motherboard, a bridge on a card and the power input of its type.
+    // A metal box whose collider leans right, two screws on its front; a board has standoffs
+    // behind and a power input, a card a bridge.
     public static GameObject PartPrefab(PartDesc desc)
     {
-        GameObject go = Inactive(desc.m_id);
+        GameObject go = new GameObject(desc.m_id);
         Add<ComponentPC>(go, c => { c.m_isMadeOfMetal = true; c.m_uiName = desc.m_id; });
         Add<BoxCollider>(go, b => { b.center = new Vector3(.1f, 0, 0); b.size = new Vector3(.3f, .2f, .1f); });
         Add<MeshRenderer>(go);
+        bool board = desc.m_type == PartDesc.Type.MOTHERBOARD;
         for (int i = 0; i < 2; i++)
         {
-            Add<Screw>(Inactive("Screw " + (i + 1), go.transform)).transform.localPosition = new Vector3(i * .2f - .1f, .08f, -.06f);
-            if (desc.m_type == PartDesc.Type.MOTHERBOARD)
+            Add<Screw>(Live("Screw " + (i + 1), go.transform, new Vector3(i * .2f - .1f, .08f, -.06f)));
+            if (board)
             {
-                Add<Screw>(Inactive("Standoff " + (i + 1), go.transform), s => s.m_isStandOff = true).transform.localPosition = new Vector3(i * .2f - .1f, -.08f, .06f);
+                Add<Screw>(Live("Standoff " + (i + 1), go.transform, new Vector3(i * .2f - .1f, -.08f, .06f)), s => s.m_isStandOff = true);
             }
         }
         if (desc.m_type == PartDesc.Type.GPU)
         {
-            Add<MGPUBridge>(Inactive("Bridge", go.transform)).transform.localPosition = new Vector3(0, .1f, .03f);
+            Add<MGPUBridge>(Live("Bridge", go.transform, new Vector3(0, .1f, .03f)));
         }
-        var power = new Dictionary<PartDesc.Type, string> { { PartDesc.Type.MOTHERBOARD, "218" }, { PartDesc.Type.GPU, "219" }, { PartDesc.Type.SSD, "204" }, { PartDesc.Type.HDD, "204" }, { PartDesc.Type.CASE_FAN, "208" } };
-        if (power.ContainsKey(desc.m_type))
+        if (board)
         {
-            Connector(go.transform, power[desc.m_type], PowerConnector.Type.END);
-        }
-        foreach (Transform child in go.GetComponentsInChildren<Transform>(true))
-        {
-            child.gameObject.SetActive(true);
+            Connector(go.transform, "218", PowerConnector.Type.END);
         }
         return go;
     }
 
-    // Steps the state from its start to its end (at most a minute), as the player: the action held
-    // with the cursor over the first screw to turn, a blocked part dragged round then clicked, a
-    // fitting one clicked; with cancel, back is pressed once the part has slid in.
+    // Plays the state to its end (at most a minute): the action held over the next screw, a blocked
+    // part dragged round, then clicked; with cancel, back once the first screw (or standoff) is in.
     public static void RunInstallState(InstallingPartState state, bool cancel)
     {
         GameController ctrl = GameController.Get();
-        ctrl.SetCurrentState(state);
+        if (ctrl.GetCurrentStateForOneSpecificInstanceWhereINeedItDontUseThisGenerically() != state)
+        {
+            ctrl.SetCurrentState(state);
+        }
         string last = null;
-        for (int frame = 0; frame < 3600 && ctrl.GetCurrentStateForOneSpecificInstanceWhereINeedItDontUseThisGenerically() == state; frame++)
+        int start = Time.frameCount;
+        while (Time.frameCount - start < 3600 && ctrl.GetCurrentStateForOneSpecificInstanceWhereINeedItDontUseThisGenerically() == state)
         {
             List<Screw> pending;
             string step = InstallStep(state, out pending);
             if (step != last)
             {
-                Say(step);
-                if (cancel && last != null && last.StartsWith("slide in"))
+                Say("frame " + (Time.frameCount - start) + ": " + step);
+                if (cancel && last != null && step.StartsWith("screw ") && last.Split(':')[0] == step.Split(':')[0])
                 {
                     Say("back pressed");
                     Press(PCBSInput.m_exit);
@@ -181,10 +158,7 @@ static partial class Program
                 continue;
             }
             Hold(PCBSInput.m_action, pending != null && pending.Count > 0);
-            if (pending != null && pending.Count > 0)
-            {
-                Input.mousePosition = ScreenPoint(pending[0].transform.position);
-            }
+            Input.mousePosition = pending != null && pending.Count > 0 ? ScreenPoint(pending[0].transform.position) : Vector3.zero;
             Step();
         }
         Hold(PCBSInput.m_action, false);
@@ -193,38 +167,37 @@ static partial class Program
 
     static void OrientByHand(InstallingPartState state)
     {
-        ComponentPC part = Field<ComponentPC>(state, "m_component");
+        ComponentPC part = StateField<ComponentPC>(state, "m_component");
         cakeslice.CustomOutline outline = part.GetComponent<cakeslice.CustomOutline>();
         if (outline && outline.enabled)
         {
             Say("blocked: drag to turn");
             Hold(PCBSInput.m_action, true);
-            for (int i = 0; i < 7; i++)
+            for (int i = 0; i < 6; i++)
             {
                 Step();
-                Input.mousePosition += new Vector3(60, 0, 0);
+                Input.mousePosition += new Vector3(50, 0, 0);
             }
             Hold(PCBSInput.m_action, false);
             Step(20);
-            Say("turned " + Field<float>(state, "m_degrees") + " degrees: " + (outline.enabled ? "blocked" : "fits"));
+            Say("turned " + StateField<float>(state, "m_degrees") + " degrees: " + (outline.enabled ? "blocked" : "fits"));
         }
         Say("click");
         Press(PCBSInput.m_action);
     }
 
-    // The step the state runs now, read from the step function it holds, and the screws that step
-    // still has to turn.
+    // The step the state runs (from its step function) and the screws that step has left.
     static string InstallStep(InstallingPartState state, out List<Screw> pending)
     {
-        Action fn = Field<Action>(state, "m_updateFn");
-        bool installing = Field<float>(state, "m_dir") > 0;
+        Action fn = StateField<Action>(state, "m_updateFn");
+        bool installing = StateField<float>(state, "m_dir") > 0;
         pending = null;
         if (fn.Method.Name.Contains("DoScrewsStep") || fn.Method.Name.StartsWith("<"))
         {
             FieldInfo from = fn.Target.GetType().GetField("from");
-            pending = from != null ? (List<Screw>)from.GetValue(fn.Target) : Field<List<Screw>>(state, "m_screws");
-            string what = pending == Field<List<Screw>>(state, "m_standOffs") ? "standoffs" : "screws";
-            return (installing ? "screw " : "unscrew ") + what + ": " + pending.Count;
+            pending = from != null ? (List<Screw>)from.GetValue(fn.Target) : StateField<List<Screw>>(state, "m_screws");
+            string what = pending == StateField<List<Screw>>(state, "m_standOffs") ? "standoffs" : "screws";
+            return (installing ? "screw " : "unscrew ") + what + ": " + pending.Count + (StateField<ComponentPC>(state, "m_component").gameObject.activeSelf ? "" : " (part hidden)");
         }
         switch (fn.Method.Name)
         {
@@ -232,7 +205,7 @@ static partial class Program
             case "AnimateComponentStep": return "slide in";
             case "AnimateOutComponentStep": return "slide out";
             case "AnimatePumpStep": return installing ? "pump lowers" : "pump rises";
-            default: return installing ? "bridge slides in" : "bridge slides out";
+            default: return StateField<MGPUBridge>(state, "m_mGPUBridge") ? (installing ? "bridge slides in" : "bridge slides out") : installing ? "finish" : "begin";
         }
     }
 
@@ -246,11 +219,6 @@ static partial class Program
         Say("checklist: " + string.Join(", ", HBPCCheckList.s_done));
         Say("plugged: " + string.Join(", ", caseC.GetComponentInParent<WorkStation>().GetComponentsInChildren<PowerConnector>().Where(x => x.hasEndConnector).Select(x => x.id)));
         Say("CPU paste: " + (caseC.GetMotherboard().GetComponentInChildren<CPU>().m_thermalPasteApplied ? "on" : "off"));
-        MGPUBridge bridge = caseC.GetComponentInChildren<MGPUBridge>();
-        if (bridge)
-        {
-            Say("bridge on: " + bridge.transform.parent.name);
-        }
     }
 
     static string Inventory()
@@ -259,9 +227,9 @@ static partial class Program
         return items.Any() ? string.Join(", ", items) : "empty";
     }
 
-    // The pixel the camera (looking along +z) sees a point at: a ray through a pixel leans in
-    // proportion to the pixel's distance from the centre of the screen.
-    static Vector3 ScreenPoint(Vector3 p)
+    // The pixel where the camera (looking along +z) sees p: a pixel's ray leans in proportion to its
+    // distance from the screen's centre.
+    public static Vector3 ScreenPoint(Vector3 p)
     {
         Camera cam = Camera.main;
         Vector3 centre = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
@@ -270,7 +238,7 @@ static partial class Program
         return new Vector3(centre.x + d.x / d.z / (rx.x / rx.z), centre.y + d.y / d.z / (ry.y / ry.z), 0);
     }
 
-    static T Field<T>(object o, string name)
+    static T StateField<T>(object o, string name)
     {
         return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
     }

@@ -96,9 +96,8 @@ public static partial class Program
 	{
 		string[] p = arg.Split('=');
 		CalendarEvent ev = new CalendarEvent { m_day = int.Parse(p[0]) - 1, m_description = p[1], m_colour = new Color(0.2f, 0.4f, 1f) };
-		if (p.Length > 2 && p[2] == "hidden")
-			ev.m_visible = false;
-		else if (p.Length > 2)
+		ev.m_visible = p.Length < 3 || p[2] != "hidden";
+		if (p.Length > 2 && ev.m_visible)
 			ev.m_colour = new Color(Convert.ToInt32(p[2].Substring(0, 2), 16) / 255f, Convert.ToInt32(p[2].Substring(2, 2), 16) / 255f, Convert.ToInt32(p[2].Substring(4, 2), 16) / 255f);
 		return ev;
 	}
@@ -110,18 +109,11 @@ public static partial class Program
 		List<string> events = new List<string>();
 		CalendarDay[] cells = widget.m_calendarContainer.GetComponentsInChildren<CalendarDay>();
 		for (int row = 0; row < cells.Length / 7; row++)
-		{
-			lines.Add(string.Join(" ", cells.Skip(row * 7).Take(7).Select(c =>
-			{
-				Color col = c.m_day.color;
-				string mark = (col.r == 1 && col.g == 0 ? "!" : col.r > 0.8f && col.g > 0.8f ? "~" : "")
-					+ (c.m_dayOff.gameObject.activeSelf ? "o" : "") + (c.m_today.activeSelf ? "@" : "");
-				return (c.m_day.text + mark).PadLeft(5);
-			})));
-		}
+			lines.Add(string.Join(" ", cells.Skip(row * 7).Take(7).Select(c => (c.m_day.text + (c.m_day.color.g == 0 && c.m_day.color.r == 1 ? "!" : c.m_day.color.g > 0.8f ? "~" : "")
+				+ (c.m_dayOff.gameObject.activeSelf ? "o" : "") + (c.m_today.activeSelf ? "@" : "")).PadLeft(5))));
 		foreach (CalendarDay c in cells)
 			foreach (CalendarItem i in c.m_events.content.GetComponentsInChildren<CalendarItem>())
-				events.Add("  " + c.m_date.text + ": " + i.m_text.text + " " + i.m_backing.color);
+				events.Add("  " + c.m_date.text + ": " + i.m_text.text + " #" + string.Concat(new[] { i.m_backing.color.r, i.m_backing.color.g, i.m_backing.color.b }.Select(v => ((int)Math.Round(v * 255)).ToString("X2"))));
 		lines.AddRange(events);
 		return lines;
 	}
@@ -177,9 +169,9 @@ public static partial class Program
 		Add<WorkshopManager>(managers);
 		Activate(managers);
 
-		GameObject menu = Inactive("MainMenu");
-		Add<MainMenu>(menu, m => MenuField(m, "m_loadMenu", MenuChild("LoadMenu", menu.transform)));
-		((GameObject)MenuField(menu.GetComponent<MainMenu>(), "m_loadMenu")).SetActive(false);
+		GameObject menu = Inactive("MainMenu"), load = MenuChild("LoadMenu", menu.transform);
+		load.SetActive(false);
+		Add<MainMenu>(menu, m => MenuField(m, "m_loadMenu", load));
 		Add<MenuContextManager>(menu, m => MenuField(m, "m_backgrounds", Enum.GetNames(typeof(CareerID)).Select(n => MenuChild("Background" + n, menu.transform)).ToArray()));
 		CareerModeButton[] buttons = Enum.GetValues(typeof(CareerID)).Cast<CareerID>().Select(id =>
 		{
@@ -234,6 +226,7 @@ public static partial class Program
 		}
 		GameObject preview;
 		CareerModeButton[] buttons = BuildMainMenu(out preview);
+		GameObject load = (GameObject)MenuField(buttons[0].GetComponentInParent<MainMenu>(), "m_loadMenu");
 		Step(3);
 		foreach (CareerModeButton b in buttons)
 			Say(ShowCareerButton(b));
@@ -248,7 +241,7 @@ public static partial class Program
 			Step(2);
 			foreach (CareerModeButton x in buttons)
 				Say(ShowCareerButton(x));
-			Say("career preview " + (preview.activeSelf ? "shown" : "hidden") + ", last career played " + (CareerID)PlayerPrefs.GetInt("LastCareerModePlayed"));
+			Say("career preview " + (preview.activeSelf ? "shown" : "hidden") + ", load menu " + (load.activeSelf ? "shown" : "hidden") + ", last career played " + (CareerID)PlayerPrefs.GetInt("LastCareerModePlayed"));
 		}
 		if (Directory.Exists(SaveLoadSystem.s_folder))
 			Directory.Delete(SaveLoadSystem.s_folder, true);

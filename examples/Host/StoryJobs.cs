@@ -14,16 +14,6 @@ using UnityEngine.UI;
 
 static partial class Program
 {
-    // A state that reports the arena match (the arena's own state is outside this project).
-    public class ArenaState : State
-    {
-        public override GameState GetState()
-        {
-            return GameState.DLC_ArenaState;
-        }
-    }
-
-    // The story scene: WorkshopScene in the story's mode, then the story object (fields set) and the career.
     public static T StoryScene<T>(GameMode mode, Action<T> set = null) where T : Component
     {
         PCBSInput.m_inputMode = PCBSInput.Mode.KEYBOARD;
@@ -35,14 +25,15 @@ static partial class Program
         return dlc;
     }
 
-    // The esports easy-mode options panel (hidden) with its four entries, opened by the in-game menu.
+    // The esports easy-mode options (hidden; children: the timer, postage, budget and objectives entries,
+    // the ever-enabled line, the instructions), which the in-game menu opens.
     public static DifficultySettingsMenu EasyModeMenu()
     {
         GameObject panel = Inactive("Easy mode", CommonUI.s_instance.transform);
         DifficultySettingsMenu menu = Add<DifficultySettingsMenu>(panel);
         foreach (string field in new[] { "m_timerSetting", "m_postageSetting", "m_budgetSetting", "m_objectivesSetting" })
         {
-            GameObject go = Child(field.Substring(2), panel.transform);
+            GameObject go = Child(field, panel.transform);
             DifficultySettingsEntry entry = Add<DifficultySettingsEntry>(go, e => e.m_toggle = Add<Toggle>(go));
             Serialized(entry, "m_title", Add<Text>(Child("Title", go.transform)));
             Serialized(entry, "m_description", Add<Text>(Child("Description", go.transform)));
@@ -50,11 +41,12 @@ static partial class Program
         }
         Serialized(menu, "m_everEnabledText", Add<Text>(Child("Ever enabled", panel.transform)));
         Serialized(menu, "m_additionalText", Add<Text>(Child("Instructions", panel.transform)));
-        CommonUI.inGameMenu.m_dlcDifficultyOptions = menu;
+        CommonUI.inGameMenu.m_dlcDifficultyOptions = panel;
         return menu;
     }
 
-    // The story HUD's prompt panel: the phone root, and the end-phase (esports) or customise (IT) root.
+    // The story HUD's prompt panel: the phone root, then the end-phase (esports) or customise (IT) root,
+    // each with a label.
     public static EndPhaseButtonPrompt PromptPanel(bool it)
     {
         GameObject panel = Inactive("Story prompts", CommonUI.s_instance.transform);
@@ -65,7 +57,7 @@ static partial class Program
         {
             GameObject go = UI(root.Substring(2), panel.transform);
             Text label = Add<Text>(UI("Label", go.transform));
-            Serialized(prompt, root + (root == "m_toggleCustomise" ? "Root" : "ButtonRoot"), go);
+            Serialized(prompt, root + (it && root != "m_usePhone" ? "Root" : "ButtonRoot"), go);
             Serialized(prompt, root + "LayoutGroup", Add<HorizontalLayoutGroup>(go));
             if (root == "m_endPhase")
             {
@@ -76,35 +68,6 @@ static partial class Program
         return prompt;
     }
 
-    // The phase timer panel of the esports HUD, with its normal and frozen looks.
-    public static JobTimer TimerPanel(EsportsStoryDLC dlc)
-    {
-        GameObject panel = Inactive("Job timer", CommonUI.s_instance.transform);
-        JobTimer timer = Add<JobTimer>(panel, t => t.Initialise(dlc));
-        GameObject ui = Child("Timer", panel.transform);
-        Serialized(timer, "m_uiRoot", ui);
-        Serialized(timer, "m_timerText", Add<Text>(Child("Time", ui.transform)));
-        Serialized(timer, "m_normalRoot", Child("Normal", ui.transform));
-        Serialized(timer, "m_frozenRoot", Child("Frozen", ui.transform));
-        Activate(panel);
-        return timer;
-    }
-
-    // The esports HUD's cash and likes counters, the likes animator and the normal and easy-budget panels.
-    public static LikesAndMoney LikesPanel()
-    {
-        GameObject panel = Inactive("Likes and money", CommonUI.s_instance.transform);
-        LikesAndMoney hud = Add<LikesAndMoney>(panel);
-        Serialized(hud, "m_cash", Add<Text>(Child("Cash", panel.transform)));
-        Serialized(hud, "m_likes", Add<Text>(Child("Likes", panel.transform)));
-        Serialized(hud, "m_likeAnimator", Add<Animator>(panel));
-        Serialized(hud, "m_normalRoot", Child("Normal", panel.transform));
-        Serialized(hud, "m_easyRoot", Child("Easy budget", panel.transform));
-        Activate(panel);
-        return hud;
-    }
-
-    // The onboarding manager and its pop-up panel (hidden until a message shows).
     public static OnboardingManager OnboardingPanel()
     {
         GameObject panel = UI("Onboarding", CommonUI.s_instance.transform);
@@ -126,67 +89,53 @@ static partial class Program
         return go.activeSelf ? "shown" : "hidden";
     }
 
-    static Transform Named(Transform parent, string name)
+    static string TextOf(Transform t, int child)
     {
-        for (int i = 0; i < parent.childCount; i++)
-        {
-            if (parent.GetChild(i).name == name)
-            {
-                return parent.GetChild(i);
-            }
-        }
-        return null;
-    }
-
-    static string TextOf(Transform t)
-    {
-        return t.GetComponent<Text>().text;
+        return t.GetChild(child).GetComponent<Text>().text;
     }
 
     static void EasyMode(string[] args)
     {
         EsportsStoryDLC dlc = StoryScene<EsportsStoryDLC>(GameMode.DLC_ESPORTS, s => s.m_newGame = args.Contains("new"));
-        DifficultySettingsMenu menu = EasyModeMenu();
         EsportsStoryDLC.EsportsProgression.EasyModeSettings easy = dlc.Progression.EasyModeData;
+        DifficultySettingsMenu menu = EasyModeMenu();
+        MessageBox box = CommonUI.messageBox;
         GameController.Get().SetCurrentState(new UIState(CommonUI.inGameMenu.gameObject));
         InGameMenu.OpenDLCDifficultyOptions();
         Step();
-        Say(TextOf(Named(menu.transform, "Instructions")));
-        foreach (DifficultySettingsEntry entry in menu.GetComponentsInChildren<DifficultySettingsEntry>())
+        Say(TextOf(menu.transform, 5));
+        for (int i = 0; i < 4; i++)
         {
-            Say(TextOf(Named(entry.transform, "Title")) + ": " + TextOf(Named(entry.transform, "Description")));
+            Say(TextOf(menu.transform.GetChild(i), 0) + ": " + TextOf(menu.transform.GetChild(i), 1));
         }
+        string[] toggles = { "timer", "postage", "budget", "objectives" };
         foreach (string arg in args.Where(a => a != "new"))
         {
-            if (arg == "continue")
+            Toggle toggle = Array.IndexOf(toggles, arg) < 0 ? null : menu.transform.GetChild(Array.IndexOf(toggles, arg)).GetComponent<Toggle>();
+            if (toggle && toggle.interactable)
+            {
+                toggle.isOn = !toggle.isOn;
+            }
+            else if (arg == "continue")
             {
                 menu.OnContinuePressed();
             }
             else if (arg == "yes")
             {
-                CommonUI.messageBox.m_yes.onClick.Invoke();
-            }
-            else
-            {
-                Toggle toggle = Named(menu.transform, arg + "Setting").GetComponent<Toggle>();
-                if (toggle.interactable)
-                {
-                    toggle.isOn = !toggle.isOn;
-                }
+                box.m_yes.onClick.Invoke();
             }
             Step();
-            Say("> " + arg);
-            Say(string.Format("  timer {0}, postage {1}, budget {2}{3}, objectives {4}; cash {5}", easy.FreezeTimers, easy.FreePostage,
+            Say(string.Format("> {0}\n  timer {1}, postage {2}, budget {3}{4}, objectives {5}; cash {6}", arg, easy.FreezeTimers, easy.FreePostage,
                 easy.ExtraBudget, easy.BudgetLocked ? " (locked)" : "", easy.ShowHiddenObjectives, CareerStatus.Get().GetCash()));
-            Say("  no-cheats achievement " + (easy.IsNoCheatsAchievementDisabled ? "off" : "on") + "; state " + GameController.Get().GetCurrentGameState()
-                + "; in-game menu " + Shown(CommonUI.inGameMenu.gameObject));
+            Say(string.Format("  no-cheats achievement {0}; state {1}; in-game menu {2}", easy.IsNoCheatsAchievementDisabled ? "off" : "on",
+                GameController.Get().GetCurrentGameState(), Shown(CommonUI.inGameMenu.gameObject)));
             if (menu.gameObject.activeSelf)
             {
-                Say("  easy mode: " + TextOf(Named(menu.transform, "Ever enabled")));
+                Say("  easy mode: " + TextOf(menu.transform, 4));
             }
-            if (CommonUI.messageBox.gameObject.activeSelf)
+            if (box.gameObject.activeSelf)
             {
-                Say("  pop-up: " + CommonUI.messageBox.m_title.text + " / " + CommonUI.messageBox.m_body.text);
+                Say("  pop-up: " + box.m_title.text + " / " + box.m_body.text);
             }
         }
         Say("intro pop-up shown " + easy.HasShownIntroPopUp + ", final pop-up shown " + easy.EverShownNewGameFinalPopUp);
@@ -204,32 +153,24 @@ static partial class Program
             StoryScene<EsportsStoryDLC>(GameMode.DLC_ESPORTS, s => s.m_scene = args.Contains("arena") ? EsportsStoryDLC.Scene.ARENA : EsportsStoryDLC.Scene.WORKSHOP);
         }
         EndPhaseButtonPrompt prompt = PromptPanel(it);
-        Step();
-        ReportPrompts(prompt);
-        if (it)
+        foreach (string step in new[] { "", it ? "customisation unlocked" : null, args.Contains("joystick") ? "joystick" : null }.Where(s => s != null))
         {
-            SceneOnlySingleton<ITSupportStoryDLC>.Instance.Progression.m_customisationUnlocked = true;
+            if (step == "joystick")
+            {
+                PCBSInput.m_inputMode = PCBSInput.Mode.JOYSTICK;
+            }
+            else if (it)
+            {
+                SceneOnlySingleton<ITSupportStoryDLC>.Instance.Progression.m_customisationUnlocked = step != "";
+            }
             Step();
-            Say("> customisation unlocked");
-            ReportPrompts(prompt);
-        }
-        if (args.Contains("joystick"))
-        {
-            PCBSInput.m_inputMode = PCBSInput.Mode.JOYSTICK;
-            Step();
-            Say("> joystick");
-            ReportPrompts(prompt);
-        }
-    }
-
-    static void ReportPrompts(EndPhaseButtonPrompt prompt)
-    {
-        Say("root x " + prompt.gameObject.rectTransform().anchoredPosition.x);
-        foreach (HorizontalLayoutGroup root in prompt.GetComponentsInChildren<HorizontalLayoutGroup>(true))
-        {
-            Transform icon = root.transform.GetChild(0);
-            Say(string.Format("  {0} {1}: {2} [{3}] scale {4}, spacing {5} {6}", root.name, Shown(root.gameObject), icon.name,
-                TextOf(icon), icon.localScale.x, root.spacing, TextOf(root.transform.GetChild(1))));
+            Say((step == "" ? "" : "> " + step + "\n") + "root x " + prompt.gameObject.rectTransform().anchoredPosition.x);
+            foreach (HorizontalLayoutGroup root in prompt.GetComponentsInChildren<HorizontalLayoutGroup>(true))
+            {
+                Transform icon = root.transform.GetChild(0);
+                Say(string.Format("  {0} {1}: {2} [{3}] scale {4}, spacing {5} {6}", root.name, Shown(root.gameObject), icon.name,
+                    TextOf(root.transform, 0), icon.localScale.x, root.spacing, TextOf(root.transform, 1)));
+            }
         }
     }
 
@@ -237,14 +178,20 @@ static partial class Program
     {
         EsportsStoryDLC dlc = StoryScene<EsportsStoryDLC>(GameMode.DLC_ESPORTS);
         dlc.Progression.EasyModeData.FreezeTimers = args.Contains("frozen");
-        JobTimer timer = TimerPanel(dlc);
+        GameObject panel = Inactive("Job timer", CommonUI.s_instance.transform);
+        JobTimer timer = Add<JobTimer>(panel, t => t.Initialise(dlc));
+        GameObject ui = Child("Timer", panel.transform), frozen = Child("Frozen", ui.transform);
+        Text time = Add<Text>(Child("Time", ui.transform));
+        Serialized(timer, "m_uiRoot", ui);
+        Serialized(timer, "m_timerText", time);
+        Serialized(timer, "m_normalRoot", Child("Normal", ui.transform));
+        Serialized(timer, "m_frozenRoot", frozen);
+        Activate(panel);
         dlc.Progression.StartPhase(float.Parse(args[0], CultureInfo.InvariantCulture));
-        Transform ui = Named(timer.transform, "Timer");
         for (int second = 0; second <= 3; second++)
         {
             Step(second == 0 ? 1 : 60);
-            Say(string.Format("frame {0}: timer {1} {2}, {3} look", Time.frameCount, Shown(ui.gameObject), TextOf(Named(ui, "Time")),
-                Named(ui, "Frozen").gameObject.activeSelf ? "frozen" : "normal"));
+            Say(string.Format("frame {0}: timer {1} {2}, {3} look", Time.frameCount, Shown(ui), time.text, frozen.activeSelf ? "frozen" : "normal"));
         }
     }
 
@@ -256,16 +203,23 @@ static partial class Program
         easy.ExtraBudget = args.Contains("budget");
         dlc.StoryScheduler.BudgetCheatChanged();
         CareerStatus.Get().AddCash(int.Parse(args[0], CultureInfo.InvariantCulture));
-        LikesAndMoney hud = LikesPanel();
-        Animator animator = hud.GetComponent<Animator>();
-        foreach (string likes in args.Skip(1).Where(a => a != "muted" && a != "budget"))
+        GameObject panel = Inactive("Likes and money", CommonUI.s_instance.transform), easyRoot = Child("Easy budget", panel.transform);
+        LikesAndMoney hud = Add<LikesAndMoney>(panel);
+        Text cash = Add<Text>(Child("Cash", panel.transform)), likes = Add<Text>(Child("Likes", panel.transform));
+        Animator animator = Add<Animator>(panel);
+        Serialized(hud, "m_cash", cash);
+        Serialized(hud, "m_likes", likes);
+        Serialized(hud, "m_likeAnimator", animator);
+        Serialized(hud, "m_normalRoot", Child("Normal", panel.transform));
+        Serialized(hud, "m_easyRoot", easyRoot);
+        Activate(panel);
+        foreach (string arg in args.Skip(1).Where(a => a != "muted" && a != "budget"))
         {
-            dlc.Progression.LeagueLikes = int.Parse(likes, CultureInfo.InvariantCulture);
+            dlc.Progression.LeagueLikes = int.Parse(arg, CultureInfo.InvariantCulture);
             int sounds = SoundPlayer.Get().m_sounds.Count;
             Step();
-            Say(string.Format("frame {0}: cash {1}, likes {2}, animations {3}, sounds {4}; {5} panel", Time.frameCount, TextOf(Named(hud.transform, "Cash")),
-                TextOf(Named(hud.transform, "Likes")), animator.m_triggers.Count, SoundPlayer.Get().m_sounds.Count - sounds,
-                Named(hud.transform, "Easy budget").gameObject.activeSelf ? "easy budget" : "normal"));
+            Say(string.Format("frame {0}: cash {1}, likes {2}, animations {3}, sounds {4}; {5} panel", Time.frameCount, cash.text, likes.text,
+                animator.m_triggers.Count, SoundPlayer.Get().m_sounds.Count - sounds, easyRoot.activeSelf ? "easy budget" : "normal"));
             Step(30);
         }
     }
@@ -273,72 +227,65 @@ static partial class Program
     static void Onboarding(string[] args)
     {
         bool it = args[0] == "it";
-        OnboardingManager manager;
-        OnboardingUI ui;
+        OnboardingManager manager = null;
         if (it)
         {
-            manager = OnboardingPanel();
-            StoryScene<ITSupportStoryDLC>(GameMode.DLC_ITSUPPORT, s => s.m_onboardingManager = manager);
-            // IT support has no easy-mode options panel here: the one the menu opens stays asleep.
-            EasyModeMenu().transform.SetParent(Inactive("IT options").transform);
+            StoryScene<ITSupportStoryDLC>(GameMode.DLC_ITSUPPORT, s => s.m_onboardingManager = manager = OnboardingPanel());
+            // IT support's own easy-mode options are not in this project: the menu opens a plain panel.
+            CommonUI.inGameMenu.m_dlcDifficultyOptions = Inactive("IT options", CommonUI.s_instance.transform);
         }
         else
         {
-            StoryScene<EsportsStoryDLC>(GameMode.DLC_ESPORTS);
-            manager = OnboardingPanel();
-            EsportsStoryDLC dlc = SceneOnlySingleton<EsportsStoryDLC>.Instance;
-            dlc.Progression.EasyModeData.HasShownIntroPopUp = true;
-            dlc.m_onboardingManager = manager;
+            StoryScene<EsportsStoryDLC>(GameMode.DLC_ESPORTS, s =>
+            {
+                s.m_onboardingManager = manager = OnboardingPanel();
+                s.Progression.EasyModeData.HasShownIntroPopUp = true;
+            });
         }
-        ui = CommonUI.s_instance.GetComponentInChildren<OnboardingUI>(true);
-        Step();
-        ReportOnboarding(ui, it);
-        foreach (string arg in args.Skip(1))
+        OnboardingUI ui = CommonUI.s_instance.GetComponentInChildren<OnboardingUI>(true);
+        foreach (string arg in new[] { "" }.Concat(args.Skip(1)))
         {
-            if (arg == "dismiss")
+            if (arg == "dismiss" && ui.gameObject.activeSelf)
             {
                 ui.Dismiss();
+            }
+            else if (arg == "back")
+            {
+                Press(PCBSInput.m_exit);
             }
             else if (arg == "yes" || arg == "no")
             {
                 (arg == "yes" ? CommonUI.messageBox.m_yes : CommonUI.messageBox.m_no).onClick.Invoke();
             }
-            else
+            else if (arg.StartsWith("TUTORIAL"))
             {
-                manager.TriggerMessage((OnboardingManager.OnboardingMessages)Enum.Parse(typeof(OnboardingManager.OnboardingMessages), arg));
+                manager.TriggerMessage(Enum.Parse<OnboardingManager.OnboardingMessages>(arg));
             }
             Step();
-            Say("> " + arg);
-            ReportOnboarding(ui, it);
-        }
-    }
-
-    static void ReportOnboarding(OnboardingUI ui, bool it)
-    {
-        if (ui.gameObject.activeSelf)
-        {
-            Transform icons = ui.m_body.transform.childCount > 0 ? ui.m_body.transform.GetChild(0) : null;
-            Say("  pop-up: " + ui.m_title.text + " / " + ui.m_body.text
-                + (icons ? " icons: " + string.Join(", ", Enumerable.Range(0, icons.childCount).Select(i => TextOf(icons.GetChild(i)))) : ""));
-        }
-        if (CommonUI.messageBox.gameObject.activeSelf)
-        {
-            Say("  box: " + CommonUI.messageBox.m_title.text + " / " + CommonUI.messageBox.m_body.text);
-        }
-        string seen = "";
-        foreach (OnboardingManager.OnboardingMessages message in Enum.GetValues(typeof(OnboardingManager.OnboardingMessages)))
-        {
-            if (it ? SceneOnlySingleton<ITSupportStoryDLC>.Instance.Progression.GetOnboardingData().HasOnboardingMessageBeenSeen(message)
-                : SceneOnlySingleton<EsportsStoryDLC>.Instance.Progression.HasOnboardingMessageBeenSeen(message))
+            if (arg != "")
             {
-                seen += " " + message;
+                Say("> " + arg);
             }
-        }
-        Say("  state " + GameController.Get().GetCurrentGameState() + "; cash " + CareerStatus.Get().GetCash() + "; seen:" + seen);
-        if (it)
-        {
-            ITSupportEasyModeSettings easy = SceneOnlySingleton<ITSupportStoryDLC>.Instance.Progression.EasyModeData;
-            Say("  cash injection " + easy.CashInjection + ", legacy tutorial " + easy.ShowLegacyTutorial);
+            if (ui.gameObject.activeSelf)
+            {
+                string icons = string.Join(", ", ui.m_body.GetComponentsInChildren<Text>().Skip(1).Select(t => t.text));
+                Say("  pop-up: " + ui.m_title.text + " / " + ui.m_body.text + (icons == "" ? "" : " icons: " + icons));
+            }
+            if (CommonUI.messageBox.gameObject.activeSelf)
+            {
+                Say("  box: " + CommonUI.messageBox.m_title.text + " / " + CommonUI.messageBox.m_body.text);
+            }
+            Func<OnboardingManager.OnboardingMessages, bool> seen = m => it
+                ? SceneOnlySingleton<ITSupportStoryDLC>.Instance.Progression.GetOnboardingData().HasOnboardingMessageBeenSeen(m)
+                : SceneOnlySingleton<EsportsStoryDLC>.Instance.Progression.HasOnboardingMessageBeenSeen(m);
+            Say("  state " + GameController.Get().GetCurrentGameState() + "; cash " + CareerStatus.Get().GetCash() + "; seen: "
+                + string.Join(" ", Enum.GetValues<OnboardingManager.OnboardingMessages>().Where(seen)));
+            if (it)
+            {
+                ITSupportProgression progression = SceneOnlySingleton<ITSupportStoryDLC>.Instance.Progression;
+                Say(string.Format("  cash injection {0}, legacy tutorial {1}; inbox: {2}", progression.EasyModeData.CashInjection,
+                    progression.EasyModeData.ShowLegacyTutorial, string.Join(", ", progression.m_inbox.Select(e => ("Email/" + e + "_SUBJECT").Localized()))));
+            }
         }
     }
 }

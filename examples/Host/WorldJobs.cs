@@ -48,16 +48,34 @@ static partial class Program
 		return new AudioClip { name = name };
 	}
 
-	static LookoutSettings View(string name, Vector3 at)
+	static MusicManager Music()
 	{
-		GameObject view = new GameObject(name);
-		view.transform.position = at;
-		return new LookoutSettings { m_view = view.transform };
+		MusicManager music = Add<MusicManager>(Inactive("Music"), m => m.m_tracks.Add(Clip("WorkshopTheme")));
+		Activate(music.gameObject);
+		return music;
+	}
+
+	// A lookout spot (bench, couch) with its prompt term and a view 1 m up, 1 m nearer.
+	public static T Lookout<T>(string term, Action<T> set) where T : MonoInteractable
+	{
+		GameObject view = new GameObject("View");
+		view.transform.position = new Vector3(0, 1, 2);
+		return Interactable<T>(typeof(T).Name, new Vector3(0, 0, 3), l =>
+		{
+			Serialized(l, "m_lookoutSettings", new LookoutSettings { m_view = view.transform });
+			Serialized(l, "m_interactionPrompt", term);
+			set(l);
+		});
+	}
+
+	static string F(float v)
+	{
+		return v.ToString("0.00", CultureInfo.InvariantCulture);
 	}
 
 	static string Rgb(Color c)
 	{
-		return string.Format(CultureInfo.InvariantCulture, "({0:0.00},{1:0.00},{2:0.00})", c.r, c.g, c.b);
+		return "(" + F(c.r) + "," + F(c.g) + "," + F(c.b) + ")";
 	}
 
 	static Color Pixel(Texture texture, int x, int y)
@@ -69,7 +87,7 @@ static partial class Program
 			read = new Texture2D(texture.width, texture.height, TextureFormat.RGBA32, false);
 			read.ReadPixels(new Rect(0, 0, texture.width, texture.height), 0, 0);
 		}
-		return read.GetPixel(x, y);
+		return read.GetPixels()[y * texture.width + x];
 	}
 
 	// Steps `seconds` of frames in `lines` parts, printing what() after each part.
@@ -78,7 +96,7 @@ static partial class Program
 		for (int i = 1; i <= lines; i++)
 		{
 			Step((int)Math.Round(seconds * 60 / lines));
-			Say(string.Format(CultureInfo.InvariantCulture, "  t={0:0.00}s {1}", seconds * i / lines, what()));
+			Say("  t=" + F(seconds * i / lines) + "s " + what());
 		}
 	}
 
@@ -92,8 +110,7 @@ static partial class Program
 	public static void Decorations(string[] args)
 	{
 		WorkshopScene(GameMode.FREEBUILD);
-		MusicManager music = Add<MusicManager>(Inactive("Music"), m => m.m_tracks.Add(Clip("WorkshopTheme")));
-		Activate(music.gameObject);
+		MusicManager music = Music();
 		PostProcessingProfile day = new PostProcessingProfile { name = "WorkshopDay" };
 		PostProcessingProfile night = new PostProcessingProfile { name = "WorkshopNight" };
 		foreach (string name in new[] { "WorkshopCamera", "OverviewCamera" })
@@ -188,7 +205,7 @@ static partial class Program
 	// Letters as the text renderer would draw them: white opaque cells 16x40, 24 apart, centred.
 	static void DrawLetters(RenderTexture target, string line)
 	{
-		Texture2D drawn = new Texture2D(target.width, target.height, TextureFormat.RGBA32, false);
+		Color[] pixels = new Color[target.width * target.height];
 		int x0 = (target.width - line.Length * 24) / 2;
 		for (int i = 0; i < line.Length; i++)
 		{
@@ -196,10 +213,12 @@ static partial class Program
 			{
 				for (int y = 108; y < 148; y++)
 				{
-					drawn.SetPixel(x0 + i * 24 + x, y, Color.white);
+					pixels[y * target.width + x0 + i * 24 + x] = Color.white;
 				}
 			}
 		}
+		Texture2D drawn = new Texture2D(target.width, target.height, TextureFormat.RGBA32, false);
+		drawn.SetPixels(pixels);
 		Graphics.CopyTexture(drawn, 0, 0, target, 0, 0);
 	}
 
@@ -221,17 +240,15 @@ static partial class Program
 		DayNightCycle sun = Add<DayNightCycle>(Inactive("Sun"));
 		Activate(sun.gameObject);
 		List<GameObject> extras = new List<GameObject> { Inactive("Fireflies"), Inactive("Lantern") };
-		FD_GardenBench bench = Interactable<FD_GardenBench>("GardenBench", new Vector3(0, 0, 3), b =>
+		FD_GardenBench bench = Lookout<FD_GardenBench>("InWorldActions/FD_GARDEN_BENCH", b =>
 		{
-			Serialized(b, "m_lookoutSettings", View("BenchView", new Vector3(0, 1, 2)));
-			Serialized(b, "m_interactionPrompt", "InWorldActions/FD_GARDEN_BENCH");
 			Serialized(b, "m_dayNightCycle", sun);
 			Serialized(b, "m_timeOfDay", 20.0f);
 			Serialized(b, "m_transitionDuration", seconds);
 			Serialized(b, "m_extras", extras);
 		});
 		Step();
-		Func<string> report = () => string.Format(CultureInfo.InvariantCulture, "time of day {0:0.00}", sun.TimeOfDay);
+		Func<string> report = () => "time of day " + F(sun.TimeOfDay);
 		Say(report());
 		Interact(bench, PCBSInput.m_action);
 		AudioSource music = SoundPlayer.Get().m_sounds.Values.FirstOrDefault(s => s.clip.name == "RelaxMusic");
@@ -239,25 +256,19 @@ static partial class Program
 		Watch(seconds, 4, report);
 		Press(PCBSInput.m_exit);
 		Say("left: state " + game.GetCurrentGameState() + ", extras on: " + Names(extras.Where(e => e.activeSelf)));
-		Watch(Mathf.Max(seconds, 5.5f), 4, () => report() + ", music " + (music ? "volume " + music.volume.ToString("0.00", CultureInfo.InvariantCulture) : "stopped"));
+		Watch(Mathf.Max(seconds, 5.5f), 4, () => report() + ", music " + (music ? "volume " + F(music.volume) : "stopped"));
 	}
 
 	// couch: watch a movie from the projector couch, then leave.
 	public static void Couch(string[] args)
 	{
 		GameController game = WorkshopScene(GameMode.FREEBUILD);
-		MusicManager music = Add<MusicManager>(Inactive("Music"), m => m.m_tracks.Add(Clip("WorkshopTheme")));
-		Activate(music.gameObject);
+		MusicManager music = Music();
 		GameObject screen = Inactive("ProjectorVideo");
 		VideoPlayer video = Add<VideoPlayer>(screen);
 		AudioSource sound = Add<AudioSource>(screen);
 		video.SetTargetAudioSource(0, sound);
-		FD_ProjectorCouch couch = Interactable<FD_ProjectorCouch>("ProjectorCouch", new Vector3(0, 0, 3), c =>
-		{
-			Serialized(c, "m_lookoutSettings", View("CouchView", new Vector3(0, 1, 2)));
-			Serialized(c, "m_interactionPrompt", "InWorldActions/FD_PROJECTOR_COUCH");
-			Serialized(c, "m_videoPlayer", video);
-		});
+		FD_ProjectorCouch couch = Lookout<FD_ProjectorCouch>("InWorldActions/FD_PROJECTOR_COUCH", c => Serialized(c, "m_videoPlayer", video));
 		Step();
 		Action report = () => Say("state " + game.GetCurrentGameState() + ", video " + (screen.activeSelf ? "on" : "off") + ", music volume "
 			+ music.GetComponent<AudioSource>().volume + ", movie sound " + (SoundPlayer.Get().m_sounds.ContainsValue(sound) ? "tracked" : "not tracked"));

@@ -7,7 +7,6 @@ namespace UnityEngine
     {
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1;
-        public bool loop { get; set; }
         public bool isPlaying { get; private set; }
 
         public void Play()

@@ -1,10 +1,7 @@
 /* Stand-in for UnityEngine.HeaderAttribute: an inspector heading above a field. */
-using System;
-
 namespace UnityEngine
 {
-    [AttributeUsage(AttributeTargets.Field)]
-    public class HeaderAttribute : Attribute
+    public class HeaderAttribute : System.Attribute
     {
         public readonly string header;
 

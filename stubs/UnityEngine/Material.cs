@@ -32,10 +32,5 @@ namespace UnityEngine
         {
             m_keywords.Add(keyword);
         }
-
-        public bool IsKeywordEnabled(string keyword)
-        {
-            return m_keywords.Contains(keyword);
-        }
     }
 }

@@ -1,5 +1,5 @@
 /*
- * Stand-in for UnityEngine.Mesh: vertices, triangles, normals and uvs, with bounds and normals
+ * Stand-in for UnityEngine.Mesh: vertices, triangles and normals, with bounds and normals
  * computed from them.
  */
 using System;
@@ -12,7 +12,6 @@ namespace UnityEngine
 
         public int[] triangles { get; set; } = new int[0];
         public Vector3[] normals { get; set; } = new Vector3[0];
-        public Vector2[] uv { get; set; } = new Vector2[0];
         public Bounds bounds { get; set; }
 
         public Vector3[] vertices
@@ -28,15 +27,6 @@ namespace UnityEngine
         public int vertexCount
         {
             get { return m_vertices.Length; }
-        }
-
-        public void Clear()
-        {
-            m_vertices = new Vector3[0];
-            triangles = new int[0];
-            normals = new Vector3[0];
-            uv = new Vector2[0];
-            bounds = new Bounds();
         }
 
         public void RecalculateBounds()

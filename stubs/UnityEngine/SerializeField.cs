@@ -1,10 +1,7 @@
 /* Stand-in for UnityEngine.SerializeField: an editor attribute on a field. */
-using System;
-
 namespace UnityEngine
 {
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class SerializeField : Attribute
+    public sealed class SerializeField : System.Attribute
     {
     }
 }

@@ -26,11 +26,6 @@ namespace UnityEngine
             Array.Copy(colors, Pixels(), m_pixels.Length);
         }
 
-        public Color GetPixel(int x, int y)
-        {
-            return Pixels()[Math.Clamp(y, 0, m_height - 1) * m_width + Math.Clamp(x, 0, m_width - 1)];
-        }
-
         public void SetPixel(int x, int y, Color color)
         {
             if (x >= 0 && x < m_width && y >= 0 && y < m_height)

@@ -16,16 +16,6 @@ namespace UnityEngine.Events
             m_calls.Add(call);
         }
 
-        public void RemoveListener(UnityAction call)
-        {
-            m_calls.Remove(call);
-        }
-
-        public void RemoveAllListeners()
-        {
-            m_calls.Clear();
-        }
-
         public void Invoke()
         {
             foreach (UnityAction call in m_calls.ToArray())

@@ -16,16 +16,6 @@ namespace UnityEngine.Events
             m_calls.Add(call);
         }
 
-        public void RemoveListener(UnityAction<T0> call)
-        {
-            m_calls.Remove(call);
-        }
-
-        public void RemoveAllListeners()
-        {
-            m_calls.Clear();
-        }
-
         public void Invoke(T0 arg0)
         {
             foreach (UnityAction<T0> call in m_calls.ToArray())

@@ -1,10 +1,7 @@
 /* Stand-in for UnityEngine.Serialization.FormerlySerializedAsAttribute: a field's former name. */
-using System;
-
 namespace UnityEngine.Serialization
 {
-    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
-    public class FormerlySerializedAsAttribute : Attribute
+    public class FormerlySerializedAsAttribute : System.Attribute
     {
         private string m_oldName;
 

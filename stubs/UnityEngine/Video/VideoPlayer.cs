@@ -48,17 +48,6 @@ namespace UnityEngine.Video
             isPrepared = isPlaying = clip != null;
         }
 
-        public void Pause()
-        {
-            isPlaying = false;
-        }
-
-        public void Stop()
-        {
-            isPlaying = false;
-            time = 0;
-        }
-
         private void Update()
         {
             if (!isPlaying)
