@@ -5,33 +5,16 @@
  */
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
 public class InstallTests
 {
-    static string Capture(Action run)
-    {
-        TextWriter console = Console.Out;
-        StringWriter output = new StringWriter();
-        Console.SetOut(output);
-        try
-        {
-            run();
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
-        return output.ToString();
-    }
-
     static string Run(params string[] args)
     {
         EngineLoop.Reset();
-        return Capture(() => Program.Main(args));
+        return HostOutput.Capture(() => Program.Main(args));
     }
 
     static Slot Scene(string partId, params string[] upgrades)
@@ -57,14 +40,14 @@ public class InstallTests
 
     static string Drive(InstallingPartState state, bool cancel = false)
     {
-        return Capture(() => Program.RunInstallState(state, cancel));
+        return HostOutput.Capture(() => Program.RunInstallState(state, cancel));
     }
 
-    static void Child<T>(GameObject go, string name) where T : Component
+    static T Child<T>(GameObject go, string name) where T : Component
     {
         GameObject child = new GameObject(name);
         child.transform.parent = go.transform;
-        child.AddComponent<T>();
+        return child.AddComponent<T>();
     }
 
     [Fact]
@@ -173,9 +156,7 @@ public class InstallTests
         Motherboard mb = slot.GetComponentInParent<Motherboard>();
         GameObject firstSlot = new GameObject("First slot");
         firstSlot.transform.parent = mb.transform;
-        GameObject card = new GameObject("Card");
-        card.transform.parent = firstSlot.transform;
-        card.AddComponent<ComponentPC>();
+        ComponentPC card = Child<ComponentPC>(firstSlot, "Card");
         Slot first = firstSlot.AddComponent<Slot>();
         first.RefreshComponent();
         mb.gpuSlots.Insert(0, first);
@@ -198,9 +179,7 @@ public class InstallTests
         Assert.Equal("HDD_1TB", GameController.Get().selectedItem.GetPartId());
         Assert.Same(fan, GameController.Get().LastComponentInstalled);
 
-        GameObject second = new GameObject("Slot 2");
-        second.transform.parent = slot.transform.parent;
-        Slot slot2 = second.AddComponent<Slot>();
+        Slot slot2 = Child<Slot>(slot.transform.parent.gameObject, "Slot 2");
         Prefab("HDD_1TB", p => p.AddComponent<Radiator>());
         CareerStatus.Get().AddItemToInventory(GameController.Get().selectedItem);
         Drive(Install(slot2));

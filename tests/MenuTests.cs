@@ -40,11 +40,10 @@ public class MenuTests : IDisposable
         return widget;
     }
 
-    static CareerModeButton[] Menu(params GameMode[] saves)
+    static CareerModeButton[] Menu(out GameObject preview, params GameMode[] saves)
     {
         foreach (GameMode mode in saves)
             SaveLoadSystem.Save("save" + mode, mode);
-        GameObject preview;
         CareerModeButton[] buttons = Program.BuildMainMenu(out preview);
         Program.Step(3);
         return buttons;
@@ -97,7 +96,7 @@ public class MenuTests : IDisposable
     public void CareerButtonsFollowDataSavesAndReopenLastCareer()
     {
         PlayerPrefs.SetInt("LastCareerModePlayed", (int)CareerID.Classic);
-        CareerModeButton[] b = Menu(GameMode.CAREER);
+        CareerModeButton[] b = Menu(out _, GameMode.CAREER);
         Assert.Equal("None: unlocked, new, options []", Program.ShowCareerButton(b[0]));
         Assert.Equal("Classic: unlocked, expanded, options [continue load new], focus Continue", Program.ShowCareerButton(b[1]));
         Assert.Equal("eSports: locked, new, options []", Program.ShowCareerButton(b[2]));
@@ -214,7 +213,7 @@ public class MenuTests : IDisposable
     {
         SteamManager.s_ownedDLC.Add(2001);
         PlayerPrefs.SetInt("HardModeUnlocked", 1);
-        CareerModeButton[] b = Menu(GameMode.FREEBUILD);
+        CareerModeButton[] b = Menu(out _, GameMode.FREEBUILD);
         Click(b[2]);
         Assert.Equal("None: unlocked, options []", Program.ShowCareerButton(b[0]));
         Assert.Equal("eSports: unlocked, expanded, options [new hard], focus New", Program.ShowCareerButton(b[2]));
@@ -230,14 +229,12 @@ public class MenuTests : IDisposable
     {
         PlayerPrefs.SetInt("LastCareerModePlayed", (int)CareerID.IT);
         GameObject preview;
-        CareerModeButton[] b = Program.BuildMainMenu(out preview);
-        Program.Step(3);
+        CareerModeButton[] b = Menu(out preview);
         Assert.True(preview.activeSelf);
         Assert.Equal(1, PlayerPrefs.GetInt("SeenIT"));
         Program.EndMenuScene();
         PlayerPrefs.SetInt("SeenIT", 1);
-        b = Program.BuildMainMenu(out preview);
-        Program.Step(3);
+        b = Menu(out preview);
         Assert.Equal("IT: locked, options []", Program.ShowCareerButton(b[3]));
     }
 

@@ -14,19 +14,19 @@ public class PartsTests
     static string Run(Action body)
     {
         EngineLoop.Reset();
-        TextWriter console = Console.Out;
-        StringWriter output = new StringWriter();
-        Console.SetOut(output);
         try
         {
-            body();
+            return HostOutput.Capture(body);
         }
         finally
         {
-            Console.SetOut(console);
             PartsDatabase.Load(Resources.Load<TextAsset>("Parts").text, "Parts.html");
         }
-        return output.ToString();
+    }
+
+    static string Host(params string[] args)
+    {
+        return Run(() => Program.Main(args));
     }
 
     static string Table(string header, params string[] rows)
@@ -53,7 +53,7 @@ public class PartsTests
         {
             dir = Path.GetDirectoryName(dir.TrimEnd('/'));
         }
-        string output = Run(() => Program.Main(new[] { "parts", Path.Combine(dir, "examples/Host/parts-example.html"), "blaze" }));
+        string output = Host("parts", Path.Combine(dir, "examples/Host/parts-example.html"), "blaze");
 
         Assert.Contains("Error: parts-example.html row 4, column Speed MHz", output);
         Assert.Contains("EX_RAM: RAM ULTRA (PartDescRAM) \"Memrix Blaze", output);
@@ -72,7 +72,7 @@ public class PartsTests
     [Fact]
     public void CablePreviewJobMeshesThreeCablesAlongSpirals()
     {
-        string output = Run(() => Program.Main(new[] { "cable-preview", "0", "1", "0", "90" }));
+        string output = Host("cable-preview", "0", "1", "0", "90");
 
         Assert.Contains("cable 0: plugs ATX24(Clone) -> ATX24(Clone), scale 0.20", output);
         Assert.Contains("cable 1: plugs EPS8(Clone) -> EPS8(Clone)", output);
@@ -87,7 +87,7 @@ public class PartsTests
     {
         foreach (string mode in new[] { "", "installing" })
         {
-            string output = Run(() => Program.Main(new[] { "psu-cables", mode }));
+            string output = Host("psu-cables", mode);
 
             Assert.Contains("installing " + (mode != "") + ", default cables CABLES_BLACK", output);
             Assert.Contains("connectors: 115(own) 116(START, visuals CABLES_BLACK)", output);
@@ -102,7 +102,7 @@ public class PartsTests
     [Fact]
     public void PlugJobOutlinesPlugAndCableBySelection()
     {
-        string output = Run(() => Program.Main(new[] { "plug" }));
+        string output = Host("plug");
 
         Assert.Contains("start: Housing off, Pins off; cable none", output);
         Assert.Contains("highlighted: Housing NOT_REMOVABLE, Pins NOT_REMOVABLE; cable NOT_REMOVABLE", output);

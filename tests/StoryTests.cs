@@ -4,7 +4,6 @@
  * locked); then the rules they rest on, grouped by job.
  */
 using System;
-using System.IO;
 using System.Reflection;
 using ElraTor;
 using PCBS;
@@ -26,25 +25,27 @@ public class StoryTests
     static string Run(params string[] args)
     {
         EngineLoop.Reset();
-        TextWriter console = Console.Out;
-        StringWriter output = new StringWriter();
-        Console.SetOut(output);
         try
         {
-            Program.Main(args);
+            return HostOutput.Capture(() => Program.Main(args));
         }
         finally
         {
-            Console.SetOut(console);
             PCBSInput.m_inputMode = PCBSInput.Mode.KEYBOARD;
         }
-        return output.ToString().Replace("\r", "");
     }
 
     static EsportsStoryDLC Esports(EsportsStoryDLC.Scene scene = EsportsStoryDLC.Scene.WORKSHOP)
     {
         EngineLoop.Reset();
         return Program.StoryScene<EsportsStoryDLC>(GameMode.DLC_ESPORTS, s => s.m_scene = scene);
+    }
+
+    static DifficultySettingsMenu EasyMode()
+    {
+        DifficultySettingsMenu menu = Program.EasyModeMenu();
+        InGameMenu.OpenDLCDifficultyOptions();
+        return menu;
     }
 
     static OnboardingManager Onboarding(EsportsStoryDLC dlc)
@@ -115,8 +116,7 @@ public class StoryTests
         Assert.Contains("final pop-up shown False", output);
 
         EsportsStoryDLC.EsportsProgression.EasyModeSettings easy = Esports().Progression.EasyModeData;
-        DifficultySettingsMenu menu = Program.EasyModeMenu();
-        InGameMenu.OpenDLCDifficultyOptions();
+        DifficultySettingsMenu menu = EasyMode();
         easy.ShowHiddenObjectives = true;
         menu.HandleExitButton();
         InGameMenu.OpenDLCDifficultyOptions();
@@ -132,8 +132,7 @@ public class StoryTests
     {
         EsportsStoryDLC dlc = Esports();
         dlc.m_newGame = true;
-        DifficultySettingsMenu menu = Program.EasyModeMenu();
-        InGameMenu.OpenDLCDifficultyOptions();
+        DifficultySettingsMenu menu = EasyMode();
         menu.OnContinuePressed();
         Assert.True(CommonUI.messageBox.gameObject.activeSelf);
         Program.Press(PCBSInput.m_exit);
@@ -147,8 +146,7 @@ public class StoryTests
     public void ExtraBudgetIsGrantedTakenBackAndLockedOnceSpent()
     {
         Esports();
-        DifficultySettingsMenu menu = Program.EasyModeMenu();
-        InGameMenu.OpenDLCDifficultyOptions();
+        DifficultySettingsMenu menu = EasyMode();
         Toggle budget = menu.transform.GetChild(2).GetComponent<Toggle>();
         budget.isOn = true;
         Assert.Equal(5000, CareerStatus.Get().GetCash());

@@ -6,7 +6,6 @@
  */
 using System;
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 using UnityEngine.PostProcessing;
 using Xunit;
@@ -17,19 +16,20 @@ public class WorkshopTests
     static string Run(params string[] args)
     {
         EngineLoop.Reset();
-        TextWriter console = Console.Out;
-        StringWriter output = new StringWriter();
-        Console.SetOut(output);
         try
         {
-            Program.Main(args);
+            return HostOutput.Capture(() => Program.Main(args));
         }
         finally
         {
-            Console.SetOut(console);
             PCBSInput.m_inputMode = PCBSInput.Mode.KEYBOARD;
         }
-        return output.ToString();
+    }
+
+    static GameController Scene(GameMode mode)
+    {
+        EngineLoop.Reset();
+        return Program.WorkshopScene(mode);
     }
 
     [Fact]
@@ -80,8 +80,7 @@ public class WorkshopTests
     [Fact]
     public void OnlyPressedControlsFireOncePerPress()
     {
-        EngineLoop.Reset();
-        Program.WorkshopScene(GameMode.FREEBUILD);
+        Scene(GameMode.FREEBUILD);
         var fired = new List<string>();
         var controls = new[] { WorldInteraction.Control.HOLD_DEFAULT, WorldInteraction.Control.DEFAULT, WorldInteraction.Control.ALTERNATIVE, WorldInteraction.Control.POWER };
         Probe probe = Program.Interactable<Probe>("Probe", new Vector3(0, 0, 3), p =>
@@ -111,8 +110,7 @@ public class WorkshopTests
     [Fact]
     public void UnderTheDlcOnlyThePromptBackgroundToggles()
     {
-        EngineLoop.Reset();
-        Program.WorkshopScene(GameMode.DLC_ESPORTS);
+        Scene(GameMode.DLC_ESPORTS);
         RectTransform root = (RectTransform)CommonUI.dlcActionRoot;
         CommonUI.ShowWorldInteractionInfo(new List<WorldInteraction> { new WorldInteraction("A", WorldInteraction.Control.DEFAULT, null), new WorldInteraction("B", WorldInteraction.Control.DEFAULT, null) });
         Assert.True(CommonUI.dlcActionBackground.enabled);
@@ -155,8 +153,7 @@ public class WorkshopTests
     [Fact]
     public void AppliedLightProfilesFollowTheLightsUntilReset()
     {
-        EngineLoop.Reset();
-        Program.WorkshopScene(GameMode.FREEBUILD);
+        Scene(GameMode.FREEBUILD);
         var profiles = new Dictionary<string, PostProcessingProfile>();
         foreach (string name in new[] { "on", "off", "xmas on", "xmas off" })
             profiles[name] = new PostProcessingProfile { name = name };
@@ -194,8 +191,7 @@ public class WorkshopTests
     [Fact]
     public void BackLeavesUIStatesButNeverTheWalkingState()
     {
-        EngineLoop.Reset();
-        GameController game = Program.WorkshopScene(GameMode.FREEBUILD);
+        GameController game = Scene(GameMode.FREEBUILD);
         bool cancelled = false;
         MessageBox.Show("Title", "Body", null, false, null, () => cancelled = true);
         GameObject box = CommonUI.messageBox.gameObject;

@@ -33,18 +33,7 @@ public class WorldTests : IDisposable
 
     static string Run(Action<string[]> job, params string[] args)
     {
-        TextWriter stdout = Console.Out;
-        StringWriter output = new StringWriter();
-        Console.SetOut(output);
-        try
-        {
-            job(args);
-        }
-        finally
-        {
-            Console.SetOut(stdout);
-        }
-        return output.ToString();
+        return HostOutput.Capture(() => job(args));
     }
 
     static void Png(string path, string base64)
@@ -181,24 +170,6 @@ public class WorldTests : IDisposable
         Program.Step();
         Assert.Same(a, source.clip);
         Assert.True(source.isPlaying);
-    }
-
-    [Fact]
-    public void LightSwitchFlipsLightsAndCameraProfiles()
-    {
-        GameController game = Program.WorkshopScene(GameMode.FREEBUILD);
-        PostProcessingProfile day = new PostProcessingProfile(), night = new PostProcessingProfile();
-        GameObject cam = Program.Inactive("Camera");
-        PostProcessingBehaviour post = Program.Add<PostProcessingBehaviour>(cam);
-        Program.Add<PCBS.CheckWorkshopLights>(cam, c => { c.m_fxProfileLightsOn = day; c.m_fxProfileLightsOff = night; });
-        Program.Activate(cam);
-        LightSwitch light = Program.Interactable<LightSwitch>("LightSwitch", new Vector3(0, 0, 3), l => Program.Serialized(l, "m_interactionPrompt", "InWorldActions/LIGHT_SWITCH"));
-        Assert.Same(day, post.profile);
-        Program.Interact(light, PCBSInput.m_action);
-        Assert.False(game.IsLightsOn);
-        Assert.Same(night, post.profile);
-        Program.Interact(light, PCBSInput.m_action);
-        Assert.Same(day, post.profile);
     }
 
     [Fact]
