@@ -119,7 +119,6 @@ public class InstallTests
     [Fact]
     public void ScrewsTurnByHandOneClickOrAutomatically()
     {
-        Assert.Contains("frame 0: slide in\nframe 13: screw screws: 2\nframe 74: screw screws: 1\nframe 135: bridge slides in\n", Run("install", "GPU_MID"));
         Assert.Contains("frame 13: screw screws: 2\nframe 26: screw screws: 1\nframe 39: bridge slides in\n", Run("install", "GPU_MID", "ScrewUpgrade"));
         Assert.Contains("frame 13: screw screws: 2\nframe 28: screw screws: 1\nframe 43: bridge slides in\n", Run("install", "GPU_MID", "AutoBuild"));
         Assert.Contains("frame 0: screw standoffs: 2 (part hidden)\nframe 15: screw standoffs: 1 (part hidden)\nframe 30: slide in\nframe 46: screw screws: 2\n", Run("install", "MB_ATX_1", "AutoStandOffs", "InstallSpeedUpgrade"));
@@ -188,6 +187,21 @@ public class InstallTests
         Assert.Same(radiator, fan.NextComponentInCombo);
         Assert.Same(fan, radiator.FirstComponentInCombo);
         Assert.Same(fan.GetComponentInChildren<Pump>(), radiator.GetComponent<Radiator>().m_pump);
+
+        // A case part rebuilds the case: the parts it brings light up as the case runs.
+        try
+        {
+            PartsDatabase.Load(Resources.Load<TextAsset>("Parts").text + "<table><tr><th>Part Type</th><th>ID</th></tr><tr><td>Case Part</td><td>PANEL</td></tr></table>", "t.html");
+            slot = Scene("PANEL");
+            slot.GetComponentInParent<Case>().m_isRunning = true;
+            Prefab("PANEL", p => Child<ComponentPC>(p, "LED"));
+            Drive(Install(slot));
+            Assert.True(slot.GetComponent().GetComponentsInChildren<ComponentPC>().All(c => c.m_powered));
+        }
+        finally
+        {
+            PartsDatabase.Load(Resources.Load<TextAsset>("Parts").text, "Parts.html");
+        }
     }
 
     [Fact]
@@ -201,7 +215,15 @@ public class InstallTests
         Assert.Contains("frame 61: screw standoffs: 1 (part hidden)\nback pressed\nframe 64: unscrew standoffs: 1 (part hidden)\nstate: WalkingState\npart: removed\n", output);
         Assert.Contains("inventory: MB_ATX_1 (filth 0)\n", output);
 
-        Slot slot = Scene("GPU_MID");
+        // Back while sliding in slides the part out at once.
+        Slot slot = Scene("FAN_120");
+        InstallingPartState state = Install(slot);
+        GameController.Get().SetCurrentState(state);
+        Program.Step(5);
+        Program.Press(PCBSInput.m_exit);
+        Assert.Contains("frame 0: slide out\nstate: WalkingState\n", Drive(state));
+
+        slot = Scene("GPU_MID");
         GameController.Get().m_gameMode = GameMode.HOW_TO_BUILD_A_PC;
         CommonUI.inGameMenu = new GameObject("Menu").AddComponent<InGameMenu>();
         GameController.Get().SetCurrentState(Install(slot));

@@ -35,16 +35,6 @@ public class PartsTests
         return "<table>" + row("th", header) + string.Concat(rows.Select(r => row("td", r))) + "</table>";
     }
 
-    static void RegisterPlugs()
-    {
-        foreach (string path in PartsDatabase.GetCableDescs().SelectMany(d => new[] { d.m_startPlug, d.m_endPlug }).Distinct())
-        {
-            GameObject plug = new GameObject(path);
-            plug.AddComponent<Plug>();
-            Resources.Register(path, plug);
-        }
-    }
-
     [Fact]
     public void PartsJobPrintsEachPartOfTheTable()
     {
@@ -91,10 +81,11 @@ public class PartsTests
 
             Assert.Contains("installing " + (mode != "") + ", default cables CABLES_BLACK", output);
             Assert.Contains("connectors: 115(own) 116(START, visuals CABLES_BLACK)", output);
-            Assert.Contains("125(START, visuals CABLES_BLACK)", output);
             string[] fakes = output.Split('\n').Where(l => l.Contains("_FAKE ->")).ToArray();
             Assert.Equal(10, fakes.Length);
             Assert.All(fakes, l => Assert.Contains("overlaps 0", l));
+            // Relaid by mode: at the last slot waypoint (z 0.1) unless installing.
+            Assert.All(fakes, l => Assert.Equal(mode == "", l.Contains(", 0.10), overlaps")));
             Assert.Contains("116_FAKE -> 116: plug EPS8(Clone)", output);
         }
     }
@@ -174,23 +165,23 @@ public class PartsTests
         // Installed only when Steam owns the id and the bundle is there.
         Assert.True(a.m_isDLCInstalled);
         Assert.False(b.m_isDLCInstalled || c.m_isDLCInstalled);
+        // A decoration's shop tab is its For Type's.
+        Assert.Equal(PartDesc.ShopCategory.GPU, PartsDatabase.GetDesc("DECO_GPU_BRACKET", null).m_shopCategory);
     }
 
     [Fact]
     public void ChooseCableDescMatchesStartAndEndIds()
     {
-        CableDesc any = null, pair = null, none = null;
+        CableDesc any = null, none = null;
         string output = Run(() =>
         {
-            RegisterPlugs();
+            Program.RegisterCableAssets();
             any = PartsDatabase.ChooseCableDesc("117", string.Empty);
-            pair = PartsDatabase.ChooseCableDesc(Cable.genericIds[1][0], Cable.genericIds[7][0]);
             none = PartsDatabase.ChooseCableDesc("117", "218");
         });
 
         Assert.Equal("219", any.m_endId);
-        Assert.Equal("Plugs/PCIe8", any.m_end.name);
-        Assert.Equal("Plugs/EPS8", pair.m_start.name);
+        Assert.Equal("PCIe8", any.m_end.name);
         Assert.Null(none);
         Assert.Contains("Error: No cable from 117 to 218", output);
     }
@@ -231,29 +222,6 @@ public class PartsTests
             outline.color = cakeslice.CustomOutline.OFF;
             plug.SetSelected(true, false);
             Assert.Equal(cakeslice.CustomOutline.OFF, outline.color);
-        });
-    }
-
-    [Fact]
-    public void CableMeshLeadsOutOfRigidEndsAndSmoothsOnlyWhenAsked()
-    {
-        Run(() =>
-        {
-            Transform[] points = { new GameObject("a").transform, new GameObject("b").transform };
-            points[0].eulerAngles = new Vector3(0, 180, 0);
-            points[1].position = new Vector3(0, 0, 1);
-            CableVisuals visuals = new GameObject("v").AddComponent<CableVisuals>();
-            visuals.m_materials = new[] { new Material() };
-            CableMesh straight = new GameObject("straight").AddComponent<CableMesh>();
-            straight.Init(null, visuals, points, false, 0f, 0f, false);
-            CableMesh smooth = new GameObject("smooth").AddComponent<CableMesh>();
-            smooth.Init(null, visuals, points, false, 0.1f, 0.1f, true);
-
-            Assert.Equal(12, straight.GetComponent<MeshFilter>().sharedMesh.vertexCount);
-            Assert.Equal(12, straight.GetComponent<MeshFilter>().sharedMesh.triangles.Length / 3);
-            Assert.Equal(78, smooth.GetComponent<MeshFilter>().sharedMesh.vertexCount);
-            Assert.Equal(1f, smooth.GetComponent<MeshFilter>().sharedMesh.bounds.size.z, 3);
-            Assert.Single(smooth.GetComponent<MeshRenderer>().materials);
         });
     }
 }

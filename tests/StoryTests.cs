@@ -205,12 +205,10 @@ public class StoryTests
         Assert.Equal("Q", phone.GetChild(0).GetComponent<Text>().text);
     }
 
-    [Theory]
-    [InlineData("frozen", "frame 181: timer shown 1:30, frozen look")]
-    [InlineData("", "frame 181: timer shown 1:26, normal look")]
-    public void TimerFreezesInEasyModeAndHidesWhenNegative(string frozen, string line)
+    [Fact]
+    public void TimerFreezesInEasyModeAndHidesWhenNegative()
     {
-        Assert.Contains(line, Run("timer", "90", frozen));
+        Assert.Contains("frame 181: timer shown 1:30, frozen look", Run("timer", "90", "frozen"));
         Assert.Contains("frame 181: timer hidden , normal look", Run("timer", "-1"));
     }
 

@@ -2,7 +2,7 @@
  * Tests of the HUD, the workshop lights, the cupboard, the delivery box and world interactions,
  * each run through the host as a player starts it; then the rules they rest on: the prompt row
  * under the DLC, the back icon, what the player holds, the IT-support range rule, the light
- * profile pairs, input presses, and the state stack.
+ * profile pairs, input presses, the camera controls listed while working on a PC, and the state stack.
  */
 using System;
 using System.Collections.Generic;
@@ -95,6 +95,22 @@ public class WorkshopTests
         Program.Press(PCBSInput.m_power);
         Assert.Equal(new[] { "DEFAULT", "ALTERNATIVE", "POWER" }, fired);
         Assert.Equal("[Mouse0] HOLD_DEFAULT", Program.ShownPrompts()[0]);
+    }
+
+    // Outside the workshop, a screw under the cursor lists the camera controls after its prompt.
+    [Fact]
+    public void HoveredScrewListsTheCameraControls()
+    {
+        EngineLoop.Reset();
+        Slot slot = Program.InstallScene("RAM_8GB", new List<string>());
+        GameObject hud = Program.Inactive("HUD");
+        Program.HUD(hud.transform, false);
+        Program.Activate(hud);
+        ComponentPC part = slot.InstantiatePart(new PartInstance("RAM_8GB"), false);
+        GameController.Get().SetCurrentState(InstallingPartState.UninstallState(slot.GetComponentInParent<Case>(), Camera.main, part));
+        Input.mousePosition = Program.ScreenPoint(part.GetComponentInChildren<Screw>().transform.position);
+        Program.Step(2);
+        Assert.Equal(new[] { "[Mouse0] Unscrew", "[Mouse1] Rotate camera", "Pan camera" }, Program.ShownPrompts());
     }
 
     public class Probe : MonoInteractable

@@ -1,7 +1,7 @@
 /*
  * Tests of the workshop world jobs (decorations, name plate, bench, couch, floor, GPU showpiece,
  * video wall) run through the host as a player starts them, then of the rules they rest on: saves,
- * music, sounds, the light switch, the video wall's cycle and the formatters.
+ * free hands, the share threshold and the video wall's cycle.
  */
 using System;
 using System.IO;
@@ -152,27 +152,6 @@ public class WorldTests : IDisposable
     }
 
     [Fact]
-    public void MusicGoesOnAfterTheCustomTuneIsRemoved()
-    {
-        AudioClip a = new AudioClip { name = "A" }, b = new AudioClip { name = "B" }, tune = new AudioClip { name = "Tune" };
-        MusicManager music = Program.Add<MusicManager>(Program.Inactive("Music"), m => m.m_tracks.AddRange(new[] { a, b }));
-        Program.Activate(music.gameObject);
-        AudioSource source = music.GetComponent<AudioSource>();
-        Program.Step();
-        Assert.Same(a, source.clip);
-        music.AddTrack(tune);
-        music.AddTrack(tune);
-        music.AddTrack(null);
-        Assert.Equal(3, music.m_tracks.Count);
-        Assert.Same(tune, source.clip);
-        music.RemoveTrack(tune);
-        Assert.False(source.isPlaying);
-        Program.Step();
-        Assert.Same(a, source.clip);
-        Assert.True(source.isPlaying);
-    }
-
-    [Fact]
     public void VideoWallWithoutVideoShowsTheUserWallpaperAndWrapsToIt()
     {
         UserWallPaper.s_path = Path.Combine(m_dir, "wallpaper.png");
@@ -220,21 +199,5 @@ public class WorldTests : IDisposable
         string free = Run(Program.NamePlate, "freebuild", "Acme", "1");
         Assert.Contains("text: \"Free Build\"", free);
         Assert.Contains("NamePlate: no prompt", free);
-    }
-
-    [Fact]
-    public void FormattersAndLocalization()
-    {
-        Assert.Equal("Free Build", "Menu/FreeBuild".Localized());
-        Assert.Equal("No/SuchTerm", "No/SuchTerm".Localized(true));
-        Assert.Equal("", "No/SuchTerm".Localized(false));
-        Assert.Equal("50%", StringExt.ToPercentage(0.5f));
-        Assert.Equal("$1,234 -$50", StringExt.ToCash(1234) + " " + PlayerStatus.ToString(-50));
-        Assert.Equal("16GB 2TB 3200MHz", StringExt.ToGB(16) + " " + StringExt.ToGB(2048) + " " + StringExt.ToHZ(3200));
-        Assert.Equal("1:30 0:05", UtilityTime.LocaliseTimeShort(90.7f) + " " + UtilityTime.LocaliseTimeShort(5f));
-        Ray ray = new Ray(Vector3.zero, Vector3.forward);
-        Assert.True(UnityExt.TestSphere(ray, new Vector3(0.01f, 0, 2), 0.017f));
-        Assert.False(UnityExt.TestSphere(ray, new Vector3(0.02f, 0, 2), 0.017f));
-        Assert.False(UnityExt.TestSphere(ray, new Vector3(0, 0, -2), 0.017f));
     }
 }

@@ -27,7 +27,7 @@ public static partial class Program
 			if (desc.m_type == PartDesc.Type.CASE)
 			{
 				// A case's side panel: its name comes from the sub-part prefab's ComponentPC.
-				GameObject panel = new GameObject("SidePanel");
+				GameObject panel = Inactive("SidePanel");
 				Add<ComponentPC>(panel, c => c.m_uiName = "SidePanel");
 				Resources.Register(desc.m_assetPath + "/SIDE_PANEL", panel);
 				PrintPart(desc.CreateSubPartDesc("SIDE_PANEL"), save, search);
@@ -55,7 +55,7 @@ public static partial class Program
 		GameObject parent = new GameObject("PreviewParent");
 		parent.transform.position = new Vector3(v[0], v[1], v[2]);
 		parent.transform.eulerAngles = new Vector3(0, v[3], 0);
-		GameObject root = MakeCableVisuals().BuildPreview(parent.transform);
+		GameObject root = PartsDatabase.GetCableVisuals(PartsDatabase.GetDefaultCables()).BuildPreview(parent.transform);
 		Transform points = root.transform.GetChild(0);
 		CableMesh[] cables = root.GetComponentsInChildren<CableMesh>();
 		for (int s = 0; s < cables.Length; s++)
@@ -72,38 +72,34 @@ public static partial class Program
 		Say("root destroyed: cable meshes left " + (UnityEngine.Object.FindObjectOfType<CableMesh>() != null) + ", plugs left " + (UnityEngine.Object.FindObjectOfType<global::Plug>() != null));
 	}
 
-	// Plug prefabs for every plug path of the cable descriptions, and the default cables' visuals.
-	static void RegisterCableAssets()
+	// Plug prefabs for every plug path of the cable descriptions, and the default cables' visuals,
+	// each built inactive as a prefab is saved, so no life cycle runs on the asset.
+	public static void RegisterCableAssets()
 	{
 		foreach (string path in PartsDatabase.GetCableDescs().SelectMany(d => new[] { d.m_startPlug, d.m_endPlug }).Distinct())
 		{
-			GameObject plug = new GameObject(path.Substring(path.LastIndexOf('/') + 1));
+			GameObject plug = Inactive(path.Substring(path.LastIndexOf('/') + 1));
 			Add<global::Plug>(plug);
 			Add<BoxCollider>(plug, c => c.size = new Vector3(0.02f, 0.01f, 0.02f));
 			new GameObject("Mesh").transform.SetParent(plug.transform, false);
 			Add<MeshRenderer>(plug.transform.GetChild(0).gameObject);
 			Resources.Register(path, plug);
 		}
-		Resources.Register(PartsDatabase.GetDefaultCables().m_assetPath, MakeCableVisuals().gameObject);
-	}
-
-	static CableVisuals MakeCableVisuals()
-	{
 		Func<string, Material> material = n => new Material { name = n };
-		return Add<CableVisuals>(new GameObject("CableVisuals"), c =>
+		Resources.Register(PartsDatabase.GetDefaultCables().m_assetPath, Add<CableVisuals>(Inactive("CableVisuals"), c =>
 		{
 			c.m_bundle = CableVisuals.Bundle.Sleeved;
 			c.m_materials = new[] { material("Black") };
 			c.m_positionalMaterialsTopRow = new[] { material("Yellow"), material("Red") };
 			c.m_positionalMaterialsBottomRow = new[] { material("Black") };
-		});
+		}).gameObject);
 	}
 
 	// psu-cables [installing]
 	static void PsuCables(string[] args)
 	{
 		RegisterCableAssets();
-		GameObject prefab = new GameObject("PowerConnector");
+		GameObject prefab = Inactive("PowerConnector");
 		Add<PowerConnector>(prefab);
 		Resources.Register("CodeReferenced/PowerConnector", prefab);
 
@@ -129,6 +125,8 @@ public static partial class Program
 		bool installing = args.Contains("installing");
 		foreach (IInstallingState state in psu.GetComponentsInChildren<IInstallingState>())
 		{
+			// Installing starts by laying them for turning; each later call clears and lays them again.
+			state.SetInstalling(true);
 			state.SetInstalling(installing);
 		}
 		Say("installing " + installing + ", default cables " + PartsDatabase.GetDefaultCables().m_id);

@@ -19,9 +19,19 @@ static partial class Program
 		cam.tag = "MainCamera";
 		Add<Camera>(cam);
 		Add<WorkshopController>(root, w => w.PlayerController = cam.transform);
-		GameObject hud = Child("CommonUI", root.transform);
+		HUD(root.transform, mode == GameMode.DLC_ESPORTS || mode == GameMode.DLC_ITSUPPORT);
+		Transform panels = Add<WorkshopUI>(Child("WorkshopUI", root.transform)).transform;
+		Add<StorageUI>(UI("Storage", panels), s => s.m_list = Add<Text>(UI("List", s.transform))).gameObject.SetActive(false);
+		Add<Manifest>(UI("Manifest", panels), m => m.m_list = Add<Text>(UI("List", m.transform))).gameObject.SetActive(false);
+		Activate(root);
+		return GameController.Get();
+	}
+
+	// The HUD (CommonUI) under an inactive root, woken with it.
+	public static void HUD(Transform root, bool dlc)
+	{
+		GameObject hud = Child("CommonUI", root);
 		Transform h = hud.transform;
-		bool dlc = mode == GameMode.DLC_ESPORTS || mode == GameMode.DLC_ITSUPPORT;
 		GameObject dlcRoot = UI("DLC prompts", h);
 		dlcRoot.rectTransform().anchoredPosition = new Vector2(0, -400);
 		Add<HorizontalLayoutGroup>(dlcRoot, g => g.spacing = 20);
@@ -49,11 +59,6 @@ static partial class Program
 			c._dlcActionBackground = Add<Image>(UI("DLC background", h));
 			c.alternativeWorldInteractionPosY = -200;
 		});
-		Transform panels = Add<WorkshopUI>(Child("WorkshopUI", root.transform)).transform;
-		Add<StorageUI>(UI("Storage", panels), s => s.m_list = Add<Text>(UI("List", s.transform))).gameObject.SetActive(false);
-		Add<Manifest>(UI("Manifest", panels), m => m.m_list = Add<Text>(UI("List", m.transform))).gameObject.SetActive(false);
-		Activate(root);
-		return GameController.Get();
 	}
 
 	public static GameObject Child(string name, Transform parent, bool ui = false)
