@@ -14,10 +14,11 @@ public class Calendar
 	public int m_today;
 	public List<CalendarEvent> m_events = new List<CalendarEvent>();
 
-	// The grid of December 9999 runs past the last date a DateTime holds; those cells stay on it.
+	// ChangeMonth lets the grid show December 9999, whose last cell is 1 January 10000, past what a
+	// DateTime holds: such a day is given 400 years (146097 days) earlier, the same day, month and weekday.
 	public DateTime GetDate(int day)
 	{
-		return day > (DateTime.MaxValue - m_startDate).Days ? DateTime.MaxValue.Date : m_startDate.AddDays(day);
+		return m_startDate.AddDays(day > (DateTime.MaxValue - m_startDate).Days ? day - 146097 : day);
 	}
 
 	public string GetDateString(int day, string format)

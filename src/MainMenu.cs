@@ -31,10 +31,10 @@ public class MainMenu : MonoBehaviour
         StartGame(mode, hardMode, null);
     }
 
-    // Continues the first listed save of the mode.
+    // Continues the mode's latest save.
     public void ContinueCareer(GameMode mode)
     {
-        StartGame(mode, false, SavesOf(mode).FirstOrDefault());
+        StartGame(mode, false, SavesOf(mode).OrderByDescending(x => x.m_header.m_time).FirstOrDefault());
     }
 
     public void ShowLoadMenu(GameMode mode)
@@ -51,7 +51,7 @@ public class MainMenu : MonoBehaviour
         s_gameMode = mode;
         s_hardMode = hardMode;
         s_saveToLoad = save;
-        Debug.Log("MainMenu: " + (save != null ? "continue " : "new ") + mode + (hardMode ? " (hard)" : ""));
+        Debug.Log("MainMenu: " + (save != null ? "continue " + save.m_header.m_name + ", " : "new ") + mode + (hardMode ? " (hard)" : ""));
     }
 
     private IEnumerable<SaveLoadSystem.SaveGameInfo> SavesOf(GameMode mode)

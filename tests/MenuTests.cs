@@ -100,9 +100,10 @@ public class MenuTests : IDisposable
         Assert.Equal("None: unlocked, new, options []", Program.ShowCareerButton(b[0]));
         Assert.Equal("Classic: unlocked, expanded, options [continue load new], focus Continue", Program.ShowCareerButton(b[1]));
         Assert.Equal("eSports: locked, new, options []", Program.ShowCareerButton(b[2]));
+        SaveLoadSystem.Save("zlast", GameMode.CAREER);
         Click(b[1], "m_continue");
         Assert.Equal(GameMode.CAREER, MainMenu.s_gameMode);
-        Assert.Equal(GameMode.CAREER, MainMenu.s_saveToLoad.m_header.m_gameMode);
+        Assert.Equal("zlast", MainMenu.s_saveToLoad.m_header.m_name);
         Click(b[0]);
         Click(b[0], "m_newGame");
         Assert.Equal(GameMode.FREEBUILD, MainMenu.s_gameMode);
@@ -153,6 +154,8 @@ public class MenuTests : IDisposable
         widget.SetFocusDay((new DateTime(9999, 12, 10) - career.m_calendar.m_startDate).Days);
         widget.ChangeMonth(1);
         Assert.Equal("December 9999", widget.m_monthYear.text);
+        Program.Step();
+        Assert.Equal("  26o    27    28    29    30    31   1~o", Program.ShowCalendar(widget)[6]);
     }
 
     [Fact]
@@ -262,9 +265,14 @@ public class MenuTests : IDisposable
     public void CreditsRebuildOnLanguageChange()
     {
         Credits credits = ShowCredits();
+        Resources.Register("I2Languages", new TextAsset("Key,English\nCredits/TITLE_CAST,Cast\nCredits/CAST,Pat\n"));
         I2.Loc.LocalizationManager.CurrentLanguage = "English";
         Transform list = (Transform)Program.MenuField(credits, "m_creditsContainer");
-        Assert.Equal(6, list.GetComponentsInChildren<Text>().Length);
-        Assert.Equal(420f, Program.MenuField(credits, "m_totalTextHeight"));
+        string[] shown = list.GetComponentsInChildren<Text>().Select(t => t.text).ToArray();
+        float height = (float)Program.MenuField(credits, "m_totalTextHeight");
+        Program.EndMenuScene();
+        I2.Loc.LocalizationManager.CurrentLanguage = "English";
+        Assert.Equal(new[] { "Cast", "Pat\n\n\n" }, shown);
+        Assert.Equal(40 + 14 + 40 + 10 + 56f, height);
     }
 }
