@@ -1,9 +1,11 @@
 /*
  * The tests' one console capture: runs a body with Console.Out sent to a buffer, puts the console
- * back however the body ends, and returns what it printed with "\r" removed.
+ * back however the body ends, and returns what it printed with "\r" removed; and the host run on a
+ * fresh scene through it.
  */
 using System;
 using System.IO;
+using UnityEngine;
 
 static class HostOutput
 {
@@ -21,5 +23,19 @@ static class HostOutput
             Console.SetOut(console);
         }
         return output.ToString().Replace("\r", "");
+    }
+
+    // Runs the host on a fresh scene and returns what it printed; the input mode goes back to the keyboard.
+    public static string Run(params string[] args)
+    {
+        EngineLoop.Reset();
+        try
+        {
+            return Capture(() => Program.Main(args));
+        }
+        finally
+        {
+            PCBSInput.m_inputMode = PCBSInput.Mode.KEYBOARD;
+        }
     }
 }

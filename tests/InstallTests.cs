@@ -8,15 +8,10 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static HostOutput;
 
 public class InstallTests
 {
-    static string Run(params string[] args)
-    {
-        EngineLoop.Reset();
-        return HostOutput.Capture(() => Program.Main(args));
-    }
-
     static Slot Scene(string partId, params string[] upgrades)
     {
         EngineLoop.Reset();
@@ -41,13 +36,6 @@ public class InstallTests
     static string Drive(InstallingPartState state, bool cancel = false)
     {
         return HostOutput.Capture(() => Program.RunInstallState(state, cancel));
-    }
-
-    static T Child<T>(GameObject go, string name) where T : Component
-    {
-        GameObject child = new GameObject(name);
-        child.transform.parent = go.transform;
-        return child.AddComponent<T>();
     }
 
     [Fact]
@@ -83,7 +71,7 @@ public class InstallTests
     {
         string id = PartsDatabase.GetParts().First(p => p.GetOrientable() == PartDesc.OrientationOption.Y_180 || p.GetOrientable() == PartDesc.OrientationOption.Z_180).m_id;
         Slot slot = Scene(id);
-        Prefab(id, p => Child<InstallingProbe>(p, "Probe"));
+        Prefab(id, p => Program.Add<InstallingProbe>(Program.Child("Probe", p.transform)));
         InstallingProbe.s_calls.Clear();
         InstallingPartState state = Install(slot);
         GameController.Get().SetCurrentState(state);
@@ -98,7 +86,7 @@ public class InstallTests
         Program.Hold(PCBSInput.m_action, false);
         Program.Step(10);
         Assert.True(CommonUI.RotationIndicator.activeSelf);
-        Assert.Equal(0f, state.GetType().GetField("m_degrees", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(state));
+        Assert.Equal(0f, Program.Serialized(state, "m_degrees"));
         string output = Drive(state);
         Assert.Contains("blocked: drag to turn\nturned -180 degrees: fits\nclick\n", output);
         Assert.Contains(": slide in\n", output);
@@ -146,7 +134,7 @@ public class InstallTests
     public void PumpSettlesAndBridgeGoesToTheFirstCardSlot()
     {
         Slot slot = Scene("FAN_120");
-        Prefab("FAN_120", p => Child<Pump>(p, "Pump"));
+        Prefab("FAN_120", p => Program.Add<Pump>(Program.Child("Pump", p.transform)));
         string output = Drive(Install(slot));
         Assert.Contains("frame 135: pump lowers\nstate: WalkingState\n", output);
         Assert.Equal(Vector3.zero, slot.GetComponentInChildren<Pump>().transform.localPosition);
@@ -155,7 +143,7 @@ public class InstallTests
         Motherboard mb = slot.GetComponentInParent<Motherboard>();
         GameObject firstSlot = new GameObject("First slot");
         firstSlot.transform.parent = mb.transform;
-        ComponentPC card = Child<ComponentPC>(firstSlot, "Card");
+        ComponentPC card = Program.Add<ComponentPC>(Program.Child("Card", firstSlot.transform));
         Slot first = firstSlot.AddComponent<Slot>();
         first.RefreshComponent();
         mb.gpuSlots.Insert(0, first);
@@ -171,14 +159,14 @@ public class InstallTests
 
         Slot slot = Scene("FAN_120", "AutoBuild");
         slot.GetComponentInParent<Case>().m_isRunning = true;
-        Prefab("FAN_120", p => { p.GetComponent<ComponentPC>().m_nextPartIdInCombo = "HDD_1TB"; Child<Pump>(p, "Pump"); });
+        Prefab("FAN_120", p => { p.GetComponent<ComponentPC>().m_nextPartIdInCombo = "HDD_1TB"; Program.Add<Pump>(Program.Child("Pump", p.transform)); });
         Drive(Install(slot));
         ComponentPC fan = slot.GetComponent();
         Assert.True(fan.m_powered);
         Assert.Equal("HDD_1TB", GameController.Get().selectedItem.GetPartId());
         Assert.Same(fan, GameController.Get().LastComponentInstalled);
 
-        Slot slot2 = Child<Slot>(slot.transform.parent.gameObject, "Slot 2");
+        Slot slot2 = Program.Add<Slot>(Program.Child("Slot 2", slot.transform.parent));
         Prefab("HDD_1TB", p => p.AddComponent<Radiator>());
         CareerStatus.Get().AddItemToInventory(GameController.Get().selectedItem);
         Drive(Install(slot2));
@@ -194,7 +182,7 @@ public class InstallTests
             PartsDatabase.Load(Resources.Load<TextAsset>("Parts").text + "<table><tr><th>Part Type</th><th>ID</th></tr><tr><td>Case Part</td><td>PANEL</td></tr></table>", "t.html");
             slot = Scene("PANEL");
             slot.GetComponentInParent<Case>().m_isRunning = true;
-            Prefab("PANEL", p => Child<ComponentPC>(p, "LED"));
+            Prefab("PANEL", p => Program.Add<ComponentPC>(Program.Child("LED", p.transform)));
             Drive(Install(slot));
             Assert.True(slot.GetComponent().GetComponentsInChildren<ComponentPC>().All(c => c.m_powered));
         }

@@ -24,7 +24,7 @@ public class MenuTests : IDisposable
 
     public void Dispose()
     {
-        Program.EndMenuScene();
+        EngineLoop.Reset();
         SteamManager.s_ownedDLC.Clear();
         if (Directory.Exists(m_dir))
             Directory.Delete(m_dir, true);
@@ -51,7 +51,7 @@ public class MenuTests : IDisposable
 
     static void Click(CareerModeButton b, string option = "m_career")
     {
-        ((Button)Program.MenuField(b, option)).onClick.Invoke();
+        ((Button)Program.Serialized(b, option)).onClick.Invoke();
         Program.Step(2);
     }
 
@@ -66,7 +66,7 @@ public class MenuTests : IDisposable
 
     static float CreditsY(Credits c)
     {
-        return ((RectTransform)Program.MenuField(c, "m_creditsContainer")).anchoredPosition.y;
+        return ((RectTransform)Program.Serialized(c, "m_creditsContainer")).anchoredPosition.y;
     }
 
     // ---- one test per job ----
@@ -123,11 +123,11 @@ public class MenuTests : IDisposable
     public void CreditsScrollWithTheVideoAndLeaveAtItsEnd()
     {
         Credits credits = ShowCredits();
-        Transform list = (Transform)Program.MenuField(credits, "m_creditsContainer");
+        Transform list = (Transform)Program.Serialized(credits, "m_creditsContainer");
         Assert.Equal(new[] { "Programming", "Alex Example\nSam Sample\n\n\n", "Art", "Robin Placeholder\nKim Default\n\n\n", "Special Thanks", "Everyone who played\n\n\n" },
             list.GetComponentsInChildren<Text>().Select(t => t.text));
-        Assert.Equal(420f, Program.MenuField(credits, "m_totalTextHeight"));
-        Assert.Equal((420f + 1080 + 200) / 5, Program.MenuField(credits, "m_scrollSpeed"));
+        Assert.Equal(420f, Program.Serialized(credits, "m_totalTextHeight"));
+        Assert.Equal((420f + 1080 + 200) / 5, Program.Serialized(credits, "m_scrollSpeed"));
         Program.Step(60);
         Assert.Equal(-1180 + 59f / 60 * 340, CreditsY(credits), 1);
         Program.Step(241);
@@ -143,10 +143,10 @@ public class MenuTests : IDisposable
         CareerStatus career;
         CalendarWidget widget = Calendar("2026-01-30", out career);
         widget.ChangeMonth(1);
-        Assert.Equal(new DateTime(2026, 2, 1), career.m_calendar.GetDate((int)Program.MenuField(widget, "m_focusDay")));
+        Assert.Equal(new DateTime(2026, 2, 1), career.m_calendar.GetDate((int)Program.Serialized(widget, "m_focusDay")));
         widget.ChangeMonth(-1);
         widget.ChangeMonth(-1);
-        Assert.Equal(new DateTime(2025, 12, 31), career.m_calendar.GetDate((int)Program.MenuField(widget, "m_focusDay")));
+        Assert.Equal(new DateTime(2025, 12, 31), career.m_calendar.GetDate((int)Program.Serialized(widget, "m_focusDay")));
 
         widget.SetFocusDay((new DateTime(2000, 1, 10) - career.m_calendar.m_startDate).Days);
         widget.ChangeMonth(-1);
@@ -235,7 +235,7 @@ public class MenuTests : IDisposable
         CareerModeButton[] b = Menu(out preview);
         Assert.True(preview.activeSelf);
         Assert.Equal(1, PlayerPrefs.GetInt("SeenIT"));
-        Program.EndMenuScene();
+        EngineLoop.Reset();
         PlayerPrefs.SetInt("SeenIT", 1);
         b = Menu(out preview);
         Assert.Equal("IT: locked, options []", Program.ShowCareerButton(b[3]));
@@ -267,10 +267,10 @@ public class MenuTests : IDisposable
         Credits credits = ShowCredits();
         Resources.Register("I2Languages", new TextAsset("Key,English\nCredits/TITLE_CAST,Cast\nCredits/CAST,Pat\n"));
         I2.Loc.LocalizationManager.CurrentLanguage = "English";
-        Transform list = (Transform)Program.MenuField(credits, "m_creditsContainer");
+        Transform list = (Transform)Program.Serialized(credits, "m_creditsContainer");
         string[] shown = list.GetComponentsInChildren<Text>().Select(t => t.text).ToArray();
-        float height = (float)Program.MenuField(credits, "m_totalTextHeight");
-        Program.EndMenuScene();
+        float height = (float)Program.Serialized(credits, "m_totalTextHeight");
+        EngineLoop.Reset();
         I2.Loc.LocalizationManager.CurrentLanguage = "English";
         Assert.Equal(new[] { "Cast", "Pat\n\n\n" }, shown);
         Assert.Equal(40 + 14 + 40 + 10 + 56f, height);

@@ -10,6 +10,7 @@ using PCBS;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static HostOutput;
 
 public class StoryTests
 {
@@ -19,19 +20,6 @@ public class StoryTests
         public override GameState GetState()
         {
             return GameState.DLC_ArenaState;
-        }
-    }
-
-    static string Run(params string[] args)
-    {
-        EngineLoop.Reset();
-        try
-        {
-            return HostOutput.Capture(() => Program.Main(args));
-        }
-        finally
-        {
-            PCBSInput.m_inputMode = PCBSInput.Mode.KEYBOARD;
         }
     }
 

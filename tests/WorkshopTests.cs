@@ -9,23 +9,10 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.PostProcessing;
 using Xunit;
+using static HostOutput;
 
 public class WorkshopTests
 {
-    // Runs the host on a fresh scene and returns what it printed.
-    static string Run(params string[] args)
-    {
-        EngineLoop.Reset();
-        try
-        {
-            return HostOutput.Capture(() => Program.Main(args));
-        }
-        finally
-        {
-            PCBSInput.m_inputMode = PCBSInput.Mode.KEYBOARD;
-        }
-    }
-
     static GameController Scene(GameMode mode)
     {
         EngineLoop.Reset();

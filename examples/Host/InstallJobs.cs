@@ -41,24 +41,24 @@ static partial class Program
         GameObject root = Inactive("Workshop");
         Add<GameController>(root, c => c.m_gameMode = GameMode.CAREER);
         Add<CareerStatus>(root, c => { c.m_upgrades = upgrades; c.m_inventory.Add(new PartInstance(partId)); });
-        GameObject cam = Live("Main Camera", root.transform, new Vector3(0, 0, -1));
+        GameObject cam = Child("Main Camera", root.transform, position: new Vector3(0, 0, -1));
         cam.tag = "MainCamera";
         Add<Camera>(cam);
         CommonUI.RotationIndicator = Inactive("Rotation indicator");
         Add<SoundPlayer>(root, s =>
         {
-            s.m_caseAttachMetalSounds = new[] { new AudioClip { name = "attach (metal)" } };
-            s.m_caseRemoveMetalSounds = new[] { new AudioClip { name = "remove (metal)" } };
+            s.m_caseAttachMetalSounds = new[] { Clip("attach (metal)") };
+            s.m_caseRemoveMetalSounds = new[] { Clip("remove (metal)") };
         });
-        GameObject bench = Live("Bench", root.transform, Vector3.zero);
+        GameObject bench = Child("Bench", root.transform);
         Add<WorkStation>(bench, w => w.m_connectors = new[] { Connector(bench.transform, "201", PowerConnector.Type.START) });
-        GameObject caseGo = Live("Case", bench.transform, Vector3.zero);
+        GameObject caseGo = Child("Case", bench.transform);
         Add<Case>(caseGo);
         Connector(caseGo.transform, "207", PowerConnector.Type.END);
         Connector(caseGo.transform, "115", PowerConnector.Type.START);
-        GameObject board = Live("Board", caseGo.transform, Vector3.zero);
+        GameObject board = Child("Board", caseGo.transform);
         Motherboard mb = Add<Motherboard>(board);
-        Add<CPU>(Live("CPU", board.transform, Vector3.zero), c => c.m_thermalPasteApplied = true);
+        Add<CPU>(Child("CPU", board.transform), c => c.m_thermalPasteApplied = true);
 
         PartDesc desc = PartsDatabase.GetDesc(partId, null);
         Resources.Register(desc.m_assetPath, PartPrefab(desc));
@@ -71,7 +71,7 @@ static partial class Program
         if (desc.GetOrientable() != PartDesc.OrientationOption.FIXED)
         {
             Slot next = NewSlot(caseGo.transform, new Vector3(.3f, 0, 0));
-            Add<BoxCollider>(Add<ComponentPC>(Live("Fitted part", next.transform, Vector3.zero)).gameObject, b => b.size = new Vector3(.2f, .2f, .2f));
+            Add<BoxCollider>(Add<ComponentPC>(Child("Fitted part", next.transform)).gameObject, b => b.size = new Vector3(.2f, .2f, .2f));
             next.RefreshComponent();
         }
         Activate(root);
@@ -79,22 +79,14 @@ static partial class Program
         return slot;
     }
 
-    static GameObject Live(string name, Transform parent, Vector3 position)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.SetParent(parent, false);
-        go.transform.localPosition = position;
-        return go;
-    }
-
     static Slot NewSlot(Transform parent, Vector3 position)
     {
-        return Add<Slot>(Live("Slot", parent, position));
+        return Add<Slot>(Child("Slot", parent, position: position));
     }
 
     static PowerConnector Connector(Transform parent, string id, PowerConnector.Type type)
     {
-        return Add<PowerConnector>(Live("Connector " + id, parent, Vector3.zero), c => { c.id = id; c.m_type = type; });
+        return Add<PowerConnector>(Child("Connector " + id, parent), c => { c.id = id; c.m_type = type; });
     }
 
     // A metal box whose collider leans right, two screws on its front; a board has standoffs
@@ -108,15 +100,15 @@ static partial class Program
         bool board = desc.m_type == PartDesc.Type.MOTHERBOARD;
         for (int i = 0; i < 2; i++)
         {
-            Add<Screw>(Live("Screw " + (i + 1), go.transform, new Vector3(i * .2f - .1f, .08f, -.06f)));
+            Add<Screw>(Child("Screw " + (i + 1), go.transform, position: new Vector3(i * .2f - .1f, .08f, -.06f)));
             if (board)
             {
-                Add<Screw>(Live("Standoff " + (i + 1), go.transform, new Vector3(i * .2f - .1f, -.08f, .06f)), s => s.m_isStandOff = true);
+                Add<Screw>(Child("Standoff " + (i + 1), go.transform, position: new Vector3(i * .2f - .1f, -.08f, .06f)), s => s.m_isStandOff = true);
             }
         }
         if (desc.m_type == PartDesc.Type.GPU)
         {
-            Add<MGPUBridge>(Live("Bridge", go.transform, new Vector3(0, .1f, .03f)));
+            Add<MGPUBridge>(Child("Bridge", go.transform, position: new Vector3(0, .1f, .03f)));
         }
         if (board)
         {
@@ -167,7 +159,7 @@ static partial class Program
 
     static void OrientByHand(InstallingPartState state)
     {
-        ComponentPC part = StateField<ComponentPC>(state, "m_component");
+        ComponentPC part = (ComponentPC)Serialized(state, "m_component");
         cakeslice.CustomOutline outline = part.GetComponent<cakeslice.CustomOutline>();
         if (outline && outline.enabled)
         {
@@ -180,7 +172,7 @@ static partial class Program
             }
             Hold(PCBSInput.m_action, false);
             Step(20);
-            Say("turned " + StateField<float>(state, "m_degrees") + " degrees: " + (outline.enabled ? "blocked" : "fits"));
+            Say("turned " + (float)Serialized(state, "m_degrees") + " degrees: " + (outline.enabled ? "blocked" : "fits"));
         }
         Say("click");
         Press(PCBSInput.m_action);
@@ -189,15 +181,15 @@ static partial class Program
     // The step the state runs (from its step function) and the screws that step has left.
     static string InstallStep(InstallingPartState state, out List<Screw> pending)
     {
-        Action fn = StateField<Action>(state, "m_updateFn");
-        bool installing = StateField<float>(state, "m_dir") > 0;
+        Action fn = (Action)Serialized(state, "m_updateFn");
+        bool installing = (float)Serialized(state, "m_dir") > 0;
         pending = null;
         if (fn.Method.Name.Contains("DoScrewsStep") || fn.Method.Name.StartsWith("<"))
         {
             FieldInfo from = fn.Target.GetType().GetField("from");
-            pending = from != null ? (List<Screw>)from.GetValue(fn.Target) : StateField<List<Screw>>(state, "m_screws");
-            string what = pending == StateField<List<Screw>>(state, "m_standOffs") ? "standoffs" : "screws";
-            return (installing ? "screw " : "unscrew ") + what + ": " + pending.Count + (StateField<ComponentPC>(state, "m_component").gameObject.activeSelf ? "" : " (part hidden)");
+            pending = from != null ? (List<Screw>)from.GetValue(fn.Target) : (List<Screw>)Serialized(state, "m_screws");
+            string what = pending == (List<Screw>)Serialized(state, "m_standOffs") ? "standoffs" : "screws";
+            return (installing ? "screw " : "unscrew ") + what + ": " + pending.Count + (((ComponentPC)Serialized(state, "m_component")).gameObject.activeSelf ? "" : " (part hidden)");
         }
         switch (fn.Method.Name)
         {
@@ -205,7 +197,7 @@ static partial class Program
             case "AnimateComponentStep": return "slide in";
             case "AnimateOutComponentStep": return "slide out";
             case "AnimatePumpStep": return installing ? "pump lowers" : "pump rises";
-            default: return StateField<MGPUBridge>(state, "m_mGPUBridge") ? (installing ? "bridge slides in" : "bridge slides out") : installing ? "finish" : "begin";
+            default: return (MGPUBridge)Serialized(state, "m_mGPUBridge") ? (installing ? "bridge slides in" : "bridge slides out") : installing ? "finish" : "begin";
         }
     }
 
@@ -214,7 +206,7 @@ static partial class Program
         Case caseC = slot.GetComponentInParent<Case>();
         ComponentPC c = slot.GetComponent();
         Say("part: " + (!c ? "removed" : (c.m_isPlaceholder ? "placeholder" : "installed") + (Vector3.Distance(c.transform.position, slot.GetHomePos()) < .001f ? " at home" : " away") + (c.m_powered ? ", powered" : ", off")));
-        Say("sounds: " + string.Join(", ", SoundPlayer.Get().m_sounds.Values.Select(s => s.clip.name)));
+        Say("sounds: " + Sounds());
         Say("inventory: " + Inventory());
         Say("checklist: " + string.Join(", ", HBPCCheckList.s_done));
         Say("plugged: " + string.Join(", ", caseC.GetComponentInParent<WorkStation>().GetComponentsInChildren<PowerConnector>().Where(x => x.hasEndConnector).Select(x => x.id)));
@@ -238,8 +230,4 @@ static partial class Program
         return new Vector3(centre.x + d.x / d.z / (rx.x / rx.z), centre.y + d.y / d.z / (ry.y / ry.z), 0);
     }
 
-    static T StateField<T>(object o, string name)
-    {
-        return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
-    }
 }

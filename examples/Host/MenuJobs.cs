@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -15,40 +14,6 @@ using UnityEngine.Video;
 
 public static partial class Program
 {
-	// A child that is active itself, under a parent that may still be inactive.
-	public static GameObject MenuChild(string name, Transform parent, bool rect = false)
-	{
-		GameObject go = new GameObject(name);
-		go.transform.SetParent(parent, false);
-		if (rect)
-			go.AddComponent<RectTransform>();
-		return go;
-	}
-
-	public static T MenuUI<T>(string name, Transform parent) where T : Component
-	{
-		return MenuChild(name, parent, true).AddComponent<T>();
-	}
-
-	// Sets a serialized field the inspector would set.
-	public static void MenuField(object target, string name, object value)
-	{
-		target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
-	}
-
-	public static object MenuField(object target, string name)
-	{
-		return target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(target);
-	}
-
-	// Ends the scene as unloading it would (OnDestroy drops static subscriptions), then resets.
-	public static void EndMenuScene()
-	{
-		foreach (GameObject go in Resources.FindObjectsOfTypeAll<GameObject>())
-			UnityEngine.Object.DestroyImmediate(go);
-		EngineLoop.Reset();
-	}
-
 	// ---- calendar TODAY [DAY=TEXT[=RRGGBB|=hidden]...] [prev|next|endday|click N...] ----
 
 	// A career whose calendar starts on the 1st of today's month, with a cell prefab for the widget.
@@ -62,7 +27,7 @@ public static partial class Program
 		});
 
 		GameObject item = Inactive("CalendarItem");
-		Add<CalendarItem>(item, i => { i.m_backing = Add<Image>(item); i.m_text = MenuUI<Text>("Text", item.transform); });
+		Add<CalendarItem>(item, i => { i.m_backing = Add<Image>(item); i.m_text = Add<Text>(UI("Text", item.transform)); });
 		Resources.Register("UI/CalendarItem", item);
 
 		GameObject cell = Inactive("CalendarDay");
@@ -70,24 +35,24 @@ public static partial class Program
 		Add<CalendarDay>(cell, d =>
 		{
 			d.m_backing = Add<Image>(cell);
-			d.m_date = MenuUI<Text>("Date", cell.transform);
-			d.m_day = MenuUI<Text>("Day", cell.transform);
+			d.m_date = Add<Text>(UI("Date", cell.transform));
+			d.m_day = Add<Text>(UI("Day", cell.transform));
 			d.m_day.color = new Color(0, 0, 0);
-			d.m_events = MenuUI<ScrollRect>("Events", cell.transform);
-			d.m_events.content = MenuChild("Content", d.m_events.transform, true).transform as RectTransform;
+			d.m_events = Add<ScrollRect>(UI("Events", cell.transform));
+			d.m_events.content = UI("Content", d.m_events.transform).transform as RectTransform;
 			d.m_itemPrefab = item.GetComponent<CalendarItem>();
-			d.m_dayOff = MenuUI<Image>("DayOff", cell.transform);
-			d.m_today = MenuChild("Today", cell.transform, true);
+			d.m_dayOff = Add<Image>(UI("DayOff", cell.transform));
+			d.m_today = UI("Today", cell.transform);
 		});
 		Resources.Register("UI/CalendarDay", cell);
 
 		GameObject root = Inactive("Calendar");
 		CalendarWidget widget = Add<CalendarWidget>(root, w =>
 		{
-			w.m_calendarContainer = MenuChild("Grid", root.transform, true).transform;
+			w.m_calendarContainer = UI("Grid", root.transform).transform;
 			w.m_calendarCellPrefab = cell.GetComponent<CalendarDay>();
-			w.m_monthYear = MenuUI<Text>("MonthYear", root.transform);
-			w.m_dayOfWeek = Enumerable.Range(0, 7).Select(i => MenuUI<Text>("DayOfWeek" + i, root.transform)).ToArray();
+			w.m_monthYear = Add<Text>(UI("MonthYear", root.transform));
+			w.m_dayOfWeek = Enumerable.Range(0, 7).Select(i => Add<Text>(UI("DayOfWeek" + i, root.transform))).ToArray();
 		});
 		return widget;
 	}
@@ -160,38 +125,35 @@ public static partial class Program
 	// The main menu with one button a career; the career buttons wait for the managers' data.
 	public static CareerModeButton[] BuildMainMenu(out GameObject preview)
 	{
-		Activate(Inactive("EventSystem").AddComponent<EventSystem>().gameObject);
+		Woken<EventSystem>("EventSystem");
 		GameObject managers = Inactive("Managers");
-		preview = MenuChild("CareerPreview", managers.transform);
-		preview.SetActive(false);
+		preview = Inactive("CareerPreview", managers.transform);
 		GameObject p = preview;
-		Add<CareerModeManager>(managers, m => { MenuField(m, "m_eSportsAppId", 2001u); MenuField(m, "m_itAppId", 2002u); MenuField(m, "m_careerPreview", p); });
+		Add<CareerModeManager>(managers, m => { Serialized(m, "m_eSportsAppId", 2001u); Serialized(m, "m_itAppId", 2002u); Serialized(m, "m_careerPreview", p); });
 		Add<WorkshopManager>(managers);
 		Activate(managers);
 
-		GameObject menu = Inactive("MainMenu"), load = MenuChild("LoadMenu", menu.transform);
-		load.SetActive(false);
-		Add<MainMenu>(menu, m => MenuField(m, "m_loadMenu", load));
-		Add<MenuContextManager>(menu, m => MenuField(m, "m_backgrounds", Enum.GetNames(typeof(CareerID)).Select(n => MenuChild("Background" + n, menu.transform)).ToArray()));
+		GameObject menu = Inactive("MainMenu"), load = Inactive("LoadMenu", menu.transform);
+		Add<MainMenu>(menu, m => Serialized(m, "m_loadMenu", load));
+		Add<MenuContextManager>(menu, m => Serialized(m, "m_backgrounds", Enum.GetNames(typeof(CareerID)).Select(n => Child("Background" + n, menu.transform)).ToArray()));
 		CareerModeButton[] buttons = Enum.GetValues(typeof(CareerID)).Cast<CareerID>().Select(id =>
 		{
-			GameObject go = MenuChild(id.ToString(), menu.transform);
+			GameObject go = Child(id.ToString(), menu.transform);
 			return Add<CareerModeButton>(go, b =>
 			{
-				GameObject options = MenuChild("Options", go.transform), cont = MenuChild("ContinueOptions", options.transform);
-				options.SetActive(false);
-				MenuField(b, "m_id", id);
-				MenuField(b, "m_career", Add<Button>(go));
-				MenuField(b, "m_optionsParent", options);
-				MenuField(b, "m_continueOptions", cont);
-				MenuField(b, "m_lock", MenuUI<Image>("Lock", go.transform));
-				MenuField(b, "m_newIcon", MenuChild("NewIcon", go.transform).transform);
-				MenuField(b, "m_everSeenPlayerPrefsKey", "Seen" + id);
-				MenuField(b, "m_continue", Add<Button>(MenuChild("Continue", cont.transform)));
-				MenuField(b, "m_loadGame", Add<Button>(MenuChild("Load", cont.transform)));
-				MenuField(b, "m_newGame", Add<Button>(MenuChild("New", options.transform)));
+				GameObject options = Inactive("Options", go.transform), cont = Child("ContinueOptions", options.transform);
+				Serialized(b, "m_id", id);
+				Serialized(b, "m_career", Add<Button>(go));
+				Serialized(b, "m_optionsParent", options);
+				Serialized(b, "m_continueOptions", cont);
+				Serialized(b, "m_lock", Add<Image>(UI("Lock", go.transform)));
+				Serialized(b, "m_newIcon", Child("NewIcon", go.transform).transform);
+				Serialized(b, "m_everSeenPlayerPrefsKey", "Seen" + id);
+				Serialized(b, "m_continue", Add<Button>(Child("Continue", cont.transform)));
+				Serialized(b, "m_loadGame", Add<Button>(Child("Load", cont.transform)));
+				Serialized(b, "m_newGame", Add<Button>(Child("New", options.transform)));
 				if (id != CareerID.None)
-					MenuField(b, "m_newGameHard", Add<Button>(MenuChild("Hard", options.transform)));
+					Serialized(b, "m_newGameHard", Add<Button>(Child("Hard", options.transform)));
 			});
 		}).ToArray();
 		Activate(menu);
@@ -200,11 +162,11 @@ public static partial class Program
 
 	public static string ShowCareerButton(CareerModeButton b)
 	{
-		Func<string, GameObject> go = n => ((Component)MenuField(b, n)).gameObject;
-		string options = string.Join(" ", s_careerOptions.Where(o => MenuField(b, o.Value) != null && go(o.Value).activeInHierarchy).Select(o => o.Key));
+		Func<string, GameObject> go = n => ((Component)Serialized(b, n)).gameObject;
+		string options = string.Join(" ", s_careerOptions.Where(o => Serialized(b, o.Value) != null && go(o.Value).activeInHierarchy).Select(o => o.Key));
 		GameObject selected = EventSystem.current.currentSelectedGameObject;
-		return MenuField(b, "m_id") + ": " + (go("m_lock").activeSelf ? "locked" : "unlocked") + (go("m_newIcon").activeSelf ? ", new" : "")
-			+ (((Button)MenuField(b, "m_career")).interactable ? "" : ", expanded") + ", options [" + options + "]"
+		return Serialized(b, "m_id") + ": " + (go("m_lock").activeSelf ? "locked" : "unlocked") + (go("m_newIcon").activeSelf ? ", new" : "")
+			+ (((Button)Serialized(b, "m_career")).interactable ? "" : ", expanded") + ", options [" + options + "]"
 			+ (selected != null && selected.GetComponentInParent<CareerModeButton>() == b ? ", focus " + selected.name : "");
 	}
 
@@ -226,22 +188,22 @@ public static partial class Program
 		}
 		GameObject preview;
 		CareerModeButton[] buttons = BuildMainMenu(out preview);
-		GameObject load = (GameObject)MenuField(buttons[0].GetComponentInParent<MainMenu>(), "m_loadMenu");
+		GameObject load = (GameObject)Serialized(buttons[0].GetComponentInParent<MainMenu>(), "m_loadMenu");
 		Step(3);
 		foreach (CareerModeButton b in buttons)
 			Say(ShowCareerButton(b));
 		for (int i = clickAt + 1; clickAt >= 0 && i < args.Length; i++)
 		{
 			string[] p = args[i].Split('.');
-			CareerModeButton b = buttons.First(x => MenuField(x, "m_id").ToString() == p[0]);
-			Button button = (Button)MenuField(b, p.Length > 1 ? s_careerOptions[p[1]] : "m_career");
+			CareerModeButton b = buttons.First(x => Serialized(x, "m_id").ToString() == p[0]);
+			Button button = (Button)Serialized(b, p.Length > 1 ? s_careerOptions[p[1]] : "m_career");
 			Say("> click " + args[i]);
 			if (button.interactable && button.gameObject.activeInHierarchy)
 				button.onClick.Invoke();
 			Step(2);
 			foreach (CareerModeButton x in buttons)
 				Say(ShowCareerButton(x));
-			Say("career preview " + (preview.activeSelf ? "shown" : "hidden") + ", load menu " + (load.activeSelf ? "shown" : "hidden") + ", last career played " + (CareerID)PlayerPrefs.GetInt("LastCareerModePlayed"));
+			Say("career preview " + Shown(preview) + ", load menu " + Shown(load) + ", last career played " + (CareerID)PlayerPrefs.GetInt("LastCareerModePlayed"));
 		}
 		if (Directory.Exists(SaveLoadSystem.s_folder))
 			Directory.Delete(SaveLoadSystem.s_folder, true);
@@ -282,26 +244,24 @@ public static partial class Program
 	// and a video of `seconds`.
 	public static Credits BuildCredits(float seconds)
 	{
-		GameObject gc = Inactive("GameController");
-		Add<GameController>(gc);
-		Activate(gc);
+		Woken<GameController>("GameController");
 		GameObject go = Inactive("Credits");
 		Credits credits = Add<Credits>(go, c =>
 		{
-			GameObject list = MenuChild("List", go.transform, true);
-			MenuField(c, "m_creditsContainer", list.transform);
-			MenuField(c, "m_verticalLayoutGroup", Add<VerticalLayoutGroup>(list, v => v.spacing = 10));
-			Text title = MenuUI<Text>("Title", list.transform), names = MenuUI<Text>("Names", list.transform);
+			GameObject list = UI("List", go.transform);
+			Serialized(c, "m_creditsContainer", list.transform);
+			Serialized(c, "m_verticalLayoutGroup", Add<VerticalLayoutGroup>(list, v => v.spacing = 10));
+			Text title = Add<Text>(UI("Title", list.transform)), names = Add<Text>(UI("Names", list.transform));
 			title.text = names.text = "template";
 			title.fontSize = 40;
 			title.gameObject.SetActive(false);
 			names.gameObject.SetActive(false);
-			MenuField(c, "m_title", title);
-			MenuField(c, "m_names", names);
-			GameObject video = MenuChild("Video", go.transform, true);
+			Serialized(c, "m_title", title);
+			Serialized(c, "m_names", names);
+			GameObject video = UI("Video", go.transform);
 			Add<RawImage>(video);
-			MenuField(c, "m_videoPlayer", Add<VideoPlayer>(video, v => v.clip = new VideoClip { length = seconds }));
-			MenuField(c, "m_textPositionUpAndBottomOffset", 100f);
+			Serialized(c, "m_videoPlayer", Add<VideoPlayer>(video, v => v.clip = new VideoClip { length = seconds }));
+			Serialized(c, "m_textPositionUpAndBottomOffset", 100f);
 		});
 		return credits;
 	}
@@ -312,10 +272,10 @@ public static partial class Program
 		UIState state = new UIState(credits.gameObject);
 		state.SetBackButton(false);
 		GameController.Get().SetCurrentState(state);
-		Transform list = (Transform)MenuField(credits, "m_creditsContainer");
+		Transform list = (Transform)Serialized(credits, "m_creditsContainer");
 		foreach (Text t in list.GetComponentsInChildren<Text>())
 			Say("entry (" + t.preferredHeight + "): " + t.text.Replace("\n", "|"));
-		Say("total height " + MenuField(credits, "m_totalTextHeight") + ", scroll speed " + MenuField(credits, "m_scrollSpeed") + " a second");
+		Say("total height " + Serialized(credits, "m_totalTextHeight") + ", scroll speed " + Serialized(credits, "m_scrollSpeed") + " a second");
 		if (args.Contains("hold"))
 			Hold(PCBSInput.m_action, true);
 		for (int frame = 1; frame <= 400 && credits.gameObject.activeSelf; frame++)
@@ -325,8 +285,8 @@ public static partial class Program
 			else
 				Step();
 			if (frame % 30 == 0 || !credits.gameObject.activeSelf)
-				Say("frame " + frame + ": video " + ((VideoPlayer)MenuField(credits, "m_videoPlayer")).time.ToString("F2") + " s, text y " + ((RectTransform)list).anchoredPosition.y.ToString("F1"));
+				Say("frame " + frame + ": video " + ((VideoPlayer)Serialized(credits, "m_videoPlayer")).time.ToString("F2") + " s, text y " + ((RectTransform)list).anchoredPosition.y.ToString("F1"));
 		}
-		Say(credits.gameObject.activeSelf ? "credits still showing" : "credits left, state " + GameController.Get().GetCurrentGameState());
+		Say(credits.gameObject.activeSelf ? "credits still showing" : "credits left, " + State());
 	}
 }

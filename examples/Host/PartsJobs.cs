@@ -81,8 +81,7 @@ public static partial class Program
 			GameObject plug = Inactive(path.Substring(path.LastIndexOf('/') + 1));
 			Add<global::Plug>(plug);
 			Add<BoxCollider>(plug, c => c.size = new Vector3(0.02f, 0.01f, 0.02f));
-			new GameObject("Mesh").transform.SetParent(plug.transform, false);
-			Add<MeshRenderer>(plug.transform.GetChild(0).gameObject);
+			Add<MeshRenderer>(Child("Mesh", plug.transform));
 			Resources.Register(path, plug);
 		}
 		Func<string, Material> material = n => new Material { name = n };
@@ -99,27 +98,18 @@ public static partial class Program
 	static void PsuCables(string[] args)
 	{
 		RegisterCableAssets();
-		GameObject prefab = Inactive("PowerConnector");
-		Add<PowerConnector>(prefab);
-		Resources.Register("CodeReferenced/PowerConnector", prefab);
+		Resources.Register("CodeReferenced/PowerConnector", Add<PowerConnector>(Inactive("PowerConnector")).gameObject);
 
 		GameObject slot = Inactive("PsuSlot");
 		Slot slotC = Add<Slot>(slot);
 		for (int i = 0; i < 2; i++)
 		{
-			GameObject point = new GameObject("Waypoint" + i);
-			point.transform.SetParent(slot.transform, false);
-			point.transform.localPosition = new Vector3(0, 0.1f + 0.1f * i, 0.1f);
-			slotC.psuCableWaypoints.Add(point.transform);
+			slotC.psuCableWaypoints.Add(Child("Waypoint" + i, slot.transform, position: new Vector3(0, 0.1f + 0.1f * i, 0.1f)).transform);
 		}
-		GameObject psu = Inactive("PSU", slot.transform);
+		GameObject psu = Child("PSU", slot.transform);
 		Add<ComponentPC>(psu);
-		GameObject own = Inactive("115", psu.transform);
-		Add<PowerConnector>(own, c => c.id = "115");
-		NonModularConnector fixedCables = Add<NonModularConnector>(Inactive("FixedCables", psu.transform));
-		Activate(own);
-		Activate(fixedCables.gameObject);
-		Activate(psu);
+		Add<PowerConnector>(Child("115", psu.transform), c => c.id = "115");
+		NonModularConnector fixedCables = Add<NonModularConnector>(Child("FixedCables", psu.transform));
 		Activate(slot);
 
 		bool installing = args.Contains("installing");

@@ -77,16 +77,7 @@ static partial class Program
             u.m_title = Add<Text>(UI("Title", panel.transform));
             u.m_body = Add<Text>(UI("Body", panel.transform));
         });
-        GameObject go = Inactive("Onboarding manager");
-        OnboardingManager manager = Add<OnboardingManager>(go);
-        Serialized(manager, "m_onboardingUI", ui);
-        Activate(go);
-        return manager;
-    }
-
-    static string Shown(GameObject go)
-    {
-        return go.activeSelf ? "shown" : "hidden";
+        return Woken<OnboardingManager>("Onboarding manager", m => Serialized(m, "m_onboardingUI", ui));
     }
 
     static string TextOf(Transform t, int child)
@@ -197,7 +188,7 @@ static partial class Program
 
     static void Likes(string[] args)
     {
-        EsportsStoryDLC dlc = StoryScene<EsportsStoryDLC>(GameMode.DLC_ESPORTS, s => s.m_audio.m_newLike = new AudioClip { name = "NewLike" });
+        EsportsStoryDLC dlc = StoryScene<EsportsStoryDLC>(GameMode.DLC_ESPORTS, s => s.m_audio.m_newLike = Clip("NewLike"));
         EsportsStoryDLC.EsportsProgression.EasyModeSettings easy = dlc.Progression.EasyModeData;
         easy.m_phoneMuted = args.Contains("muted");
         easy.ExtraBudget = args.Contains("budget");

@@ -61,20 +61,6 @@ static partial class Program
 		});
 	}
 
-	public static GameObject Child(string name, Transform parent, bool ui = false)
-	{
-		GameObject go = new GameObject(name);
-		if (ui)
-			go.AddComponent<RectTransform>();
-		go.transform.SetParent(parent, false);
-		return go;
-	}
-
-	static GameObject UI(string name, Transform parent)
-	{
-		return Child(name, parent, true);
-	}
-
 	// The player steps in front of the target, reads the prompts shown, presses the input (if any).
 	public static void Interact(MonoInteractable target, InputBase input)
 	{
@@ -135,16 +121,7 @@ static partial class Program
 		WorkshopScene(GameMode.FREEBUILD);
 		GameObject[] cameras = { Camera.main.gameObject, Add<Camera>(Inactive("Monitor camera")).gameObject };
 		foreach (GameObject cam in cameras)
-		{
-			cam.SetActive(false);
-			Add<PostProcessingBehaviour>(cam);
-			Add<PCBS.CheckWorkshopLights>(cam, l =>
-			{
-				l.m_fxProfileLightsOn = new PostProcessingProfile { name = "Lights on" };
-				l.m_fxProfileLightsOff = new PostProcessingProfile { name = "Lights off" };
-			});
-			Activate(cam);
-		}
+			LightsCamera(cam, new PostProcessingProfile { name = "Lights on" }, new PostProcessingProfile { name = "Lights off" });
 		LightSwitch light = Interactable<LightSwitch>("Light switch", new Vector3(0, 1, 3), l => Serialized(l, "m_interactionPrompt", "InWorldActions/LIGHT_SWITCH"));
 		Step();
 		for (int i = 0; i <= args.Count(a => a == "toggle"); i++)
@@ -155,11 +132,24 @@ static partial class Program
 		}
 	}
 
+	// A camera (woken again) whose post-processing profile follows the workshop lights.
+	public static void LightsCamera(GameObject cam, PostProcessingProfile on, PostProcessingProfile off)
+	{
+		cam.SetActive(false);
+		Add<PostProcessingBehaviour>(cam);
+		Add<PCBS.CheckWorkshopLights>(cam, l =>
+		{
+			l.m_fxProfileLightsOn = on;
+			l.m_fxProfileLightsOff = off;
+		});
+		Activate(cam);
+	}
+
 	// cupboard carry|empty|holding: what the player holds decides the prompt; pressing it.
 	static void Cupboard(string[] args)
 	{
 		WorkshopScene(GameMode.CAREER);
-		SoundPlayer.Get().m_cupboardOpenSounds = new[] { new AudioClip { name = "cupboard open" } };
+		SoundPlayer.Get().m_cupboardOpenSounds = new[] { Clip("cupboard open") };
 		WorkshopController workshop = WorkshopController.Get();
 		workshop.m_storedCases.Add(Add<Case>(Inactive("Stored PC")));
 		if (args[0] == "carry")
@@ -169,7 +159,7 @@ static partial class Program
 		Interact(Interactable<Cupboard>("Cupboard", new Vector3(0, 1, 3), null), PCBSInput.m_action);
 		Say(State() + "; stored: " + string.Join(", ", workshop.m_storedCases.Select(c => c.name)) + "; hands free: " + workshop.AreHandsFree());
 		StorageUI ui = WorkshopUI.m_storageUI;
-		Say("storage UI " + (ui.gameObject.activeSelf ? "shown: " + ui.m_list.text : "hidden") + "; sounds: " + string.Join(", ", SoundPlayer.Get().m_sounds.Values.Select(s => s.clip.name)));
+		Say("storage UI " + (ui.gameObject.activeSelf ? "shown: " + ui.m_list.text : "hidden") + "; sounds: " + Sounds());
 	}
 
 	// delivery PARTID... [near]: deliveries (as a save loaded them) show the box; collecting them.
@@ -178,7 +168,7 @@ static partial class Program
 	{
 		bool near = args.Contains("near");
 		WorkshopScene(near ? GameMode.DLC_ITSUPPORT : GameMode.CAREER);
-		Add<CareerStatus>(Inactive("Career"), c => c.m_deliveries.AddRange(args.Where(a => a != "near").Select(id => new PartInstance(id)))).gameObject.SetActive(true);
+		Woken<CareerStatus>("Career", c => c.m_deliveries.AddRange(args.Where(a => a != "near").Select(id => new PartInstance(id))));
 		Transform player = Camera.main.transform;
 		player.position = new Vector3(0, 1, near ? 2 : -10);
 		DeliveryBox box = Interactable<DeliveryBox>("Delivery box", new Vector3(0, 1, 3), b =>

@@ -8,7 +8,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.PostProcessing;
 using UnityEngine.UI;
@@ -17,21 +16,6 @@ using PCBS;
 
 static partial class Program
 {
-	// Sets a [SerializeField] field (private ones too, on any base class), as a scene load does.
-	public static void Serialized(object target, string field, object value)
-	{
-		for (Type t = target.GetType(); t != null; t = t.BaseType)
-		{
-			FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-			if (f != null)
-			{
-				f.SetValue(target, value);
-				return;
-			}
-		}
-		throw new MissingFieldException(target.GetType().Name, field);
-	}
-
 	// Something the player can look at: a 1 m box collider at `at`, fields set, then activated.
 	public static T Interactable<T>(string name, Vector3 at, Action<T> set) where T : MonoInteractable
 	{
@@ -43,16 +27,9 @@ static partial class Program
 		return it;
 	}
 
-	static AudioClip Clip(string name)
-	{
-		return new AudioClip { name = name };
-	}
-
 	static MusicManager Music()
 	{
-		MusicManager music = Add<MusicManager>(Inactive("Music"), m => m.m_tracks.Add(Clip("WorkshopTheme")));
-		Activate(music.gameObject);
-		return music;
+		return Woken<MusicManager>("Music", m => m.m_tracks.Add(Clip("WorkshopTheme")));
 	}
 
 	// A lookout spot (bench, couch) with its prompt term and a view 1 m up, 1 m nearer.
@@ -115,11 +92,7 @@ static partial class Program
 		PostProcessingProfile night = new PostProcessingProfile { name = "WorkshopNight" };
 		foreach (string name in new[] { "WorkshopCamera", "OverviewCamera" })
 		{
-			GameObject cam = Inactive(name);
-			Add<Camera>(cam);
-			Add<PostProcessingBehaviour>(cam);
-			Add<CheckWorkshopLights>(cam, c => { c.m_fxProfileLightsOn = day; c.m_fxProfileLightsOff = night; });
-			Activate(cam);
+			LightsCamera(Add<Camera>(Inactive(name)).gameObject, day, night);
 		}
 		GameObject plant = new GameObject("PlainPlant");
 		List<GameObject> decor = new List<GameObject> { plant };
@@ -168,8 +141,7 @@ static partial class Program
 	public static void NamePlate(string[] args)
 	{
 		GameController game = WorkshopScene(GameMode.FREE_BUILD);
-		CareerStatus career = Add<CareerStatus>(Inactive("Career"), c => { c.m_businessName = args[1]; c.m_shares = float.Parse(args[2], CultureInfo.InvariantCulture); });
-		Activate(career.gameObject);
+		CareerStatus career = Woken<CareerStatus>("Career", c => { c.m_businessName = args[1]; c.m_shares = float.Parse(args[2], CultureInfo.InvariantCulture); });
 		GameObject renameUI = Inactive("RenameCompanyUI");
 		WorkshopUI.m_renameCompany = renameUI.transform;
 		GameObject parts = Inactive("PlateParts");
@@ -237,8 +209,7 @@ static partial class Program
 		float seconds = float.Parse(args[0], CultureInfo.InvariantCulture);
 		GameController game = WorkshopScene(GameMode.FREEBUILD);
 		SoundPlayer.Get().m_FD_relaxModeMusic = Clip("RelaxMusic");
-		DayNightCycle sun = Add<DayNightCycle>(Inactive("Sun"));
-		Activate(sun.gameObject);
+		DayNightCycle sun = Woken<DayNightCycle>("Sun");
 		List<GameObject> extras = new List<GameObject> { Inactive("Fireflies"), Inactive("Lantern") };
 		FD_GardenBench bench = Lookout<FD_GardenBench>("InWorldActions/FD_GARDEN_BENCH", b =>
 		{
@@ -255,14 +226,14 @@ static partial class Program
 		Say("state: " + game.GetCurrentGameState() + ", camera at " + Camera.main.transform.position + ", extras on: " + Names(extras.Where(e => e.activeSelf)) + ", music: " + (music && music.isPlaying ? music.clip.name : "none"));
 		Watch(seconds, 4, report);
 		Press(PCBSInput.m_exit);
-		Say("left: state " + game.GetCurrentGameState() + ", extras on: " + Names(extras.Where(e => e.activeSelf)));
+		Say("left: " + State() + ", extras on: " + Names(extras.Where(e => e.activeSelf)));
 		Watch(Mathf.Max(seconds, 5.5f), 4, () => report() + ", music " + (music ? "volume " + F(music.volume) : "stopped"));
 	}
 
 	// couch: watch a movie from the projector couch, then leave.
 	public static void Couch(string[] args)
 	{
-		GameController game = WorkshopScene(GameMode.FREEBUILD);
+		WorkshopScene(GameMode.FREEBUILD);
 		MusicManager music = Music();
 		GameObject screen = Inactive("ProjectorVideo");
 		VideoPlayer video = Add<VideoPlayer>(screen);
@@ -270,7 +241,7 @@ static partial class Program
 		video.SetTargetAudioSource(0, sound);
 		FD_ProjectorCouch couch = Lookout<FD_ProjectorCouch>("InWorldActions/FD_PROJECTOR_COUCH", c => Serialized(c, "m_videoPlayer", video));
 		Step();
-		Action report = () => Say("state " + game.GetCurrentGameState() + ", video " + (screen.activeSelf ? "on" : "off") + ", music volume "
+		Action report = () => Say(State() + ", video " + (screen.activeSelf ? "on" : "off") + ", music volume "
 			+ music.GetComponent<AudioSource>().volume + ", movie sound " + (SoundPlayer.Get().m_sounds.ContainsValue(sound) ? "tracked" : "not tracked"));
 		report();
 		Interact(couch, PCBSInput.m_action);
@@ -306,8 +277,7 @@ static partial class Program
 	public static void Gpu(string[] args)
 	{
 		WorkshopScene(GameMode.FREEBUILD);
-		Animator animator = Add<Animator>(Inactive("GPUModel"));
-		Activate(animator.gameObject);
+		Animator animator = Woken<Animator>("GPUModel");
 		JALNOVEX_GPU_Interactable gpu = Interactable<JALNOVEX_GPU_Interactable>("GPUShowpiece", new Vector3(0, 0, 3), g => { g.partName = string.Join(" ", args); g.GPU_Animator = animator; });
 		Interact(gpu, PCBSInput.m_action);
 		Say("animator triggers: " + string.Join(", ", animator.m_triggers));
