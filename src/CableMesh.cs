@@ -52,8 +52,8 @@ public class CableMesh : MonoBehaviour
         for (int k = 0; k < path.Count; k++)
         {
             Vector3 tangent = (path[Math.Min(k + 1, path.Count - 1)] - path[Math.Max(k - 1, 0)]).normalized;
-            Vector3 normal = Cross(tangent, Math.Abs(tangent.y) < 0.9f ? Vector3.up : Vector3.right).normalized;
-            Vector3 binormal = Cross(tangent, normal);
+            Vector3 normal = Vector3.Cross(tangent, Math.Abs(tangent.y) < 0.9f ? Vector3.up : Vector3.right).normalized;
+            Vector3 binormal = Vector3.Cross(tangent, normal);
             for (int j = 0; j < Sides; j++)
             {
                 double a = j * 2 * Math.PI / Sides;
@@ -82,10 +82,5 @@ public class CableMesh : MonoBehaviour
             materials.AddRange(visuals.m_materials);
         }
         gameObject.AddComponent<MeshRenderer>().materials = materials.ToArray();
-    }
-
-    private static Vector3 Cross(Vector3 a, Vector3 b)
-    {
-        return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
     }
 }

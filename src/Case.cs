@@ -43,7 +43,7 @@ public class Case : MonoBehaviour
             foreach (var other in Slots)
             {
                 var otherCol = ColliderOf(other);
-                if (col && otherCol && other != slot && !Under(col.transform, otherCol.transform) && !Under(otherCol.transform, col.transform) && col.bounds.Intersects(otherCol.bounds))
+                if (col && otherCol && other != slot && !col.transform.IsChildOf(otherCol.transform) && !otherCol.transform.IsChildOf(col.transform) && col.bounds.Intersects(otherCol.bounds))
                 {
                     colliding.Add(slot);
                     if (!m_dynamicBlockers.Contains(other))
@@ -115,7 +115,7 @@ public class Case : MonoBehaviour
     // A case part's own slots start with no blockers found.
     public void FixupBlockers(ComponentPC component)
     {
-        m_dynamicBlockers.RemoveAll(x => Under(x.transform, component.transform));
+        m_dynamicBlockers.RemoveAll(x => x.transform.IsChildOf(component.transform));
     }
 
     public void UpdateGameStatus()
@@ -131,14 +131,5 @@ public class Case : MonoBehaviour
         var c = slot.GetComponent();
         var col = c && c.gameObject.activeInHierarchy ? c.GetComponent<Collider>() : null;
         return col && col.enabled ? col : null;
-    }
-
-    static bool Under(Transform t, Transform root)
-    {
-        while (t && t != root)
-        {
-            t = t.parent;
-        }
-        return t;
     }
 }

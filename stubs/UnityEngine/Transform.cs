@@ -50,6 +50,14 @@ namespace UnityEngine
             return m_children[index];
         }
 
+        public bool IsChildOf(Transform parent)
+        {
+            for (Transform t = this; (object)t != null; t = t.m_parent)
+                if (t == parent)
+                    return true;
+            return false;
+        }
+
         public void SetAsFirstSibling()
         {
             if ((object)m_parent == null)
