@@ -15,7 +15,8 @@ public class Calendar
 	public List<CalendarEvent> m_events = new List<CalendarEvent>();
 
 	// ChangeMonth lets the grid show December 9999, whose last cell is 1 January 10000, past what a
-	// DateTime holds: such a day is given 400 years (146097 days) earlier, the same day, month and weekday.
+	// DateTime holds: such a day is given 400 years (146097 days) earlier, the same day, month and weekday,
+	// and its date string is written with its real year.
 	public DateTime GetDate(int day)
 	{
 		return m_startDate.AddDays(day > (DateTime.MaxValue - m_startDate).Days ? day - 146097 : day);
@@ -23,7 +24,9 @@ public class Calendar
 
 	public string GetDateString(int day, string format)
 	{
-		return GetDate(day).ToString(format, new CultureInfo(I2.Loc.ScriptLocalization.Calendar.LOCALE));
+		DateTime date = GetDate(day);
+		string text = date.ToString(format, new CultureInfo(I2.Loc.ScriptLocalization.Calendar.LOCALE));
+		return day > (DateTime.MaxValue - m_startDate).Days ? text.Replace(date.Year.ToString(), (date.Year + 400).ToString()) : text;
 	}
 
 	public int GetToday()

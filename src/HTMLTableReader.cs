@@ -66,6 +66,19 @@ public static class HTMLTableReader
 	}
 
 	/// <summary>
+	/// An empty cell reads as 0 without complaint.
+	/// </summary>
+	public static float GetFloatFromString(GetString errorStack, string value)
+	{
+		float result = 0f;
+		if (!string.IsNullOrEmpty(value) && !float.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out result))
+		{
+			Report(errorStack, "\"" + value + "\" is not a number");
+		}
+		return result;
+	}
+
+	/// <summary>
 	/// TRUE/YES/1 and FALSE/NO/0 in any case; an empty cell reads as false.
 	/// </summary>
 	public static bool GetBoolFromString(GetString errorStack, string value)

@@ -458,6 +458,9 @@ public class InstallingPartState : WorkingOnComputerStateBase {
             }
         }
         Object.DestroyImmediate(m_tempStandOffParent);
+        if(m_cancelled) {
+            ctrl.ForceFastWork = false;
+        }
         m_case.UpdateGameStatus();
     }
     /// <summary>

@@ -19,6 +19,7 @@ public class PCBSInput
 
     public static InputBase m_action = new InputBase("ACTION", KeyCode.Mouse0, KeyCode.JoystickButton0);
     public static InputBase m_secondaryAction = new InputBase("SECONDARY_ACTION", KeyCode.Mouse1, KeyCode.JoystickButton2);
+    public static InputBase m_panCamera = new InputBase("PAN_CAMERA", KeyCode.Mouse2, KeyCode.JoystickButton4);
     public static InputBase m_power = new InputBase("POWER", KeyCode.P, KeyCode.JoystickButton3);
     public static InputBase m_exit = new InputBase("EXIT", KeyCode.Escape, KeyCode.JoystickButton1);
     public static InputBase m_menuBack = new InputBase("MENU_BACK", KeyCode.Backspace, KeyCode.JoystickButton1);
@@ -29,7 +30,7 @@ public class PCBSInput
 
     public static InputBase[] m_inputs =
     {
-        m_action, m_secondaryAction, m_power, m_exit, m_menuBack,
+        m_action, m_secondaryAction, m_panCamera, m_power, m_exit, m_menuBack,
         m_dlcUsePhone, m_dlc2UseTablet, m_dlcEndPhase, m_dlc2ToggleCustomisation,
     };
 }

@@ -3,12 +3,11 @@
  * another): in each table the header row names the columns. A table whose first column is
  * "Start ID" holds cable descriptions (connector ids at either end, plug prefabs, rigidities);
  * any other table holds parts, one a row, each made by PartDesc.Create from its Part Type and fed
- * every cell through ImportProp in column order. Bad cells are reported as "<source> row R,
- * column C" (the header is row 1) and reading goes on.
+ * every cell through ImportProp in column order, a cell missing at a row's end as an empty one. Bad
+ * cells are reported as "<source> row R, column C" (the header is row 1) and reading goes on.
  */
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using UnityEngine;
 
 public static class PartsDatabase
@@ -68,16 +67,16 @@ public static class PartsDatabase
 						m_endId = cells[1],
 						m_startPlug = cells[2],
 						m_endPlug = cells[3],
-						m_startRigidity = float.Parse(cells[4], CultureInfo.InvariantCulture),
-						m_endRigidity = float.Parse(cells[5], CultureInfo.InvariantCulture)
+						m_startRigidity = HTMLTableReader.GetFloatFromString(errorStack, cells[column = 4]),
+						m_endRigidity = HTMLTableReader.GetFloatFromString(errorStack, cells[column = 5])
 					});
 					continue;
 				}
 				column = Array.IndexOf(header, "Part Type");
 				PartDesc desc = PartDesc.Create(cells[column], errorStack);
-				for (column = 0; column < header.Length && column < cells.Length; column++)
+				for (column = 0; column < header.Length; column++)
 				{
-					desc.ImportProp(header[column], cells[column], errorStack);
+					desc.ImportProp(header[column], column < cells.Length ? cells[column] : string.Empty, errorStack);
 				}
 				s_parts.Add(desc);
 				s_partsById[desc.m_id] = desc;

@@ -1,7 +1,7 @@
 /*
  * Base of the states in which the player works on a PC case through a camera: the camera orbits
- * the case while the secondary input is held, and the HUD shows the state's interaction with the
- * camera controls.
+ * the case while the secondary input is held and pans across the view while the pan input is held,
+ * and the HUD shows the state's interaction with the camera controls.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -10,6 +10,7 @@ using PCBS;
 public abstract class WorkingOnComputerStateBase : State
 {
     private const float s_degreesPerPixel = 0.25f;
+    private const float s_panUnitsPerPixel = 0.002f;
 
     protected Case m_case;
     protected Camera m_camera;
@@ -30,7 +31,8 @@ public abstract class WorkingOnComputerStateBase : State
     {
     }
 
-    // Turns the camera about the vertical axis through the case by the cursor's x movement.
+    // Turns the camera about the vertical axis through the case by the cursor's x movement, or pans it
+    // against the cursor's movement so that the view follows the cursor.
     protected void HandleCameraRotation()
     {
         Vector2 cursor = InputModule.GetLocalCursorPos();
@@ -40,6 +42,10 @@ public abstract class WorkingOnComputerStateBase : State
             Vector3 centre = m_case.transform.position;
             m_camera.transform.position = centre + Quaternion.AngleAxis(degrees, Vector3.up) * (m_camera.transform.position - centre);
             m_camera.transform.Rotate(Vector3.up, degrees);
+        }
+        else if (m_camera && PCBSInput.m_panCamera.IsHeld())
+        {
+            m_camera.transform.position += m_camera.transform.TransformDirection(m_lastCursorPos - cursor) * s_panUnitsPerPixel;
         }
         m_lastCursorPos = cursor;
     }

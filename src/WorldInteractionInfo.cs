@@ -45,6 +45,8 @@ public class WorldInteractionInfo : MonoBehaviour
             case WorldInteraction.Control.HOLD_ALTERNATIVE:
             case WorldInteraction.Control.ROTATE_CAMERA:
                 return PCBSInput.m_secondaryAction;
+            case WorldInteraction.Control.PAN_CAMERA:
+                return PCBSInput.m_panCamera;
             case WorldInteraction.Control.POWER:
                 return PCBSInput.m_power;
             case WorldInteraction.Control.EXIT_INTERACTION:

@@ -211,12 +211,33 @@ public class InstallTests
         Program.Press(PCBSInput.m_exit);
         Assert.Contains("frame 0: slide out\nstate: WalkingState\n", Drive(state));
 
+        // Once the cancelled work is over, the next install waits for the player's screws again.
+        slot = Scene("GPU_MID");
+        Drive(Install(slot), true);
+        state = Install(slot);
+        GameController.Get().SetCurrentState(state);
+        Program.Step(300);
+        Assert.Same(state, GameController.Get().GetCurrentStateForOneSpecificInstanceWhereINeedItDontUseThisGenerically());
+
         slot = Scene("GPU_MID");
         GameController.Get().m_gameMode = GameMode.HOW_TO_BUILD_A_PC;
         CommonUI.inGameMenu = new GameObject("Menu").AddComponent<InGameMenu>();
         GameController.Get().SetCurrentState(Install(slot));
         Program.Press(PCBSInput.m_exit);
         Assert.Equal(PCBS.GameState.UI, GameController.Get().GetCurrentGameState());
+    }
+
+    [Fact]
+    public void HoldingPanMovesTheCameraAgainstTheCursor()
+    {
+        Slot slot = Scene("GPU_MID");
+        GameController.Get().SetCurrentState(Install(slot));
+        Transform camera = Camera.main.transform;
+        Program.Hold(PCBSInput.m_panCamera, true);
+        Program.Step();
+        Input.mousePosition += new Vector3(100, 50, 0);
+        Program.Step();
+        Assert.Equal(new[] { -0.2f, -0.1f, -1f }, new[] { camera.position.x, camera.position.y, camera.position.z }, (a, b) => Math.Abs(a - b) < 1e-5f);
     }
 
     [Fact]

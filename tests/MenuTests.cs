@@ -156,6 +156,8 @@ public class MenuTests : IDisposable
         Assert.Equal("December 9999", widget.m_monthYear.text);
         Program.Step();
         Assert.Equal("  26o    27    28    29    30    31   1~o", Program.ShowCalendar(widget)[6]);
+        Transform cells = widget.m_calendarContainer;
+        Assert.Equal("Saturday, January 1, 10000", cells.GetChild(cells.childCount - 1).GetComponent<CalendarDay>().m_date.text);
     }
 
     [Fact]

@@ -49,14 +49,14 @@ public class PartsTests
         Assert.Contains("EX_RAM: RAM ULTRA (PartDescRAM) \"Memrix Blaze", output);
         Assert.Contains("matches \"blaze\": True", output);
         Assert.Single(output.Split('\n'), l => l.Contains("\"blaze\": True"));
-        Assert.Contains("can sell True, kudos 2147483647, excluded from random jobs True", output);
+        Assert.Contains("can sell False, kudos 2147483647, excluded from random jobs True", output);
         Assert.Contains("DLC True installed False", output);
         Assert.Contains("filters: Manufacturer | Frostline", output);
         Assert.Contains("Colour | Red | Colour | Black | Type | Sleeved cables", output);
         Assert.Contains("EX_CABLES: CABLE NORMAL (PartDescCable) \"Sleeved cables (Red/Black)\"", output);
         Assert.Contains("can sell True, kudos 0", output);
         Assert.Contains("EX_CASE_B: CASE_PART GOOD (PartDescCase) \"Side panel\"", output);
-        Assert.Contains("WONT_FIT (Side panel does not fit in the Corvan Tower B)", output);
+        Assert.Contains("WONT_FIT (Side panel only fits the Corvan Tower B)", output);
     }
 
     [Fact]
@@ -106,10 +106,15 @@ public class PartsTests
     public void TableReaderReportsBadCellsByRowAndColumnAndGoesOn()
     {
         PartDesc part = null;
+        PartDescCable cables = null;
+        CableDesc cable = null;
         string output = Run(() =>
         {
-            PartsDatabase.Load(Table("Part Type|ID|Class|Price|In Shop|Is Scale V2", "Widget|X1|Mega|12a|maybe|yes"), "t.html");
+            PartsDatabase.Load(Table("Part Type|ID|Class|Price|In Shop|Is Scale V2|Colour|Style", "Widget|X1|Mega|12a|maybe|yes", "Cable|C1")
+                + Table("Start ID|End ID|Start Plug|End Plug|Start Rigidity|End Rigidity", "217|218|Plugs/ATX24|Plugs/ATX24|stiff|0.03"), "t.html");
             part = PartsDatabase.GetDesc("X1", null);
+            cables = (PartDescCable)PartsDatabase.GetDesc("C1", null);
+            cable = PartsDatabase.GetCableDescs().Single();
             PartsDatabase.GetDesc("NOPE", () => "job 7");
         });
 
@@ -118,6 +123,10 @@ public class PartsTests
         Assert.Contains("Error: t.html row 2, column Price: \"12a\" is not a whole number", output);
         Assert.Contains("Error: t.html row 2, column In Shop: \"maybe\" is not true or false", output);
         Assert.Contains("Error: job 7: no part NOPE", output);
+        Assert.Contains("Error: t.html row 2, column Start Rigidity: \"stiff\" is not a number", output);
+        Assert.Equal(new[] { 0f, 0.03f }, new[] { cable.m_startRigidity, cable.m_endRigidity });
+        Assert.Equal("", cables.m_colour);
+        Assert.Equal("Cables/ (Cables/)", cables.GetUIName());
         Assert.IsType<PartDescCase>(part);
         Assert.Equal(PartDesc.Class.NORMAL, part.m_class);
         Assert.Equal(0, part.m_price);

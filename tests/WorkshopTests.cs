@@ -97,7 +97,7 @@ public class WorkshopTests
         GameController.Get().SetCurrentState(InstallingPartState.UninstallState(slot.GetComponentInParent<Case>(), Camera.main, part));
         Input.mousePosition = Program.ScreenPoint(part.GetComponentInChildren<Screw>().transform.position);
         Program.Step(2);
-        Assert.Equal(new[] { "[Mouse0] Unscrew", "[Mouse1] Rotate camera", "Pan camera" }, Program.ShownPrompts());
+        Assert.Equal(new[] { "[Mouse0] Unscrew", "[Mouse1] Rotate camera", "[Mouse2] Pan camera" }, Program.ShownPrompts());
     }
 
     public class Probe : MonoInteractable

@@ -167,10 +167,12 @@ static partial class Program
 
     static void Timer(string[] args)
     {
-        EsportsStoryDLC dlc = StoryScene<EsportsStoryDLC>(GameMode.DLC_ESPORTS);
+        // The scene's timer, asleep until the story has woken and handed itself to it.
+        GameObject panel = null;
+        JobTimer timer = null;
+        EsportsStoryDLC dlc = StoryScene<EsportsStoryDLC>(GameMode.DLC_ESPORTS,
+            s => s.m_jobTimer = timer = Add<JobTimer>(panel = Inactive("Job timer", CommonUI.s_instance.transform)));
         dlc.Progression.EasyModeData.FreezeTimers = args.Contains("frozen");
-        GameObject panel = Inactive("Job timer", CommonUI.s_instance.transform);
-        JobTimer timer = Add<JobTimer>(panel, t => t.Initialise(dlc));
         GameObject ui = Child("Timer", panel.transform), frozen = Child("Frozen", ui.transform);
         Text time = Add<Text>(Child("Time", ui.transform));
         Serialized(timer, "m_uiRoot", ui);

@@ -2,7 +2,8 @@
  * The esports story's object in a scene, reached through SceneOnlySingleton<EsportsStoryDLC>. It holds the
  * story's progression, audio, scheduler and scene config, knows which story scene it sits in, runs the
  * phase countdown each frame unless easy mode freezes timers, opens the easy-mode options when the
- * new-game dialogue is requested, and starts and ticks the scene's onboarding pop-ups.
+ * new-game dialogue is requested, starts and ticks the scene's onboarding pop-ups, and hands itself to
+ * the scene's phase timer as it wakes.
  */
 using ElraTor;
 using UnityEngine;
@@ -18,6 +19,7 @@ namespace PCBS
         public EsportsAudio m_audio = new EsportsAudio();
         public DebugSceneConfig m_debugSceneConfig = new DebugSceneConfig();
         public OnboardingManager m_onboardingManager;
+        public JobTimer m_jobTimer;
 
         EsportsProgression m_progression = new EsportsProgression();
         StoryScheduler m_storyScheduler;
@@ -31,6 +33,10 @@ namespace PCBS
         void Awake()
         {
             m_storyScheduler = new StoryScheduler(this);
+            if (m_jobTimer)
+            {
+                m_jobTimer.Initialise(this);
+            }
         }
 
         void Start()

@@ -10,6 +10,6 @@ namespace UnityEngine
         Escape, Return, Space, Tab, Backspace, LeftShift,
         F1, F2, F3, F4,
         UpArrow, DownArrow, LeftArrow, RightArrow,
-        JoystickButton0, JoystickButton1, JoystickButton2, JoystickButton3
+        JoystickButton0, JoystickButton1, JoystickButton2, JoystickButton3, JoystickButton4
     }
 }
