@@ -19,14 +19,19 @@ public class Calendar
 	// and its date string is written with its real year.
 	public DateTime GetDate(int day)
 	{
-		return m_startDate.AddDays(day > (DateTime.MaxValue - m_startDate).Days ? day - 146097 : day);
+		return m_startDate.AddDays(IsPastDateTimeRange(day) ? day - 146097 : day);
 	}
 
 	public string GetDateString(int day, string format)
 	{
 		DateTime date = GetDate(day);
 		string text = date.ToString(format, new CultureInfo(I2.Loc.ScriptLocalization.Calendar.LOCALE));
-		return day > (DateTime.MaxValue - m_startDate).Days ? text.Replace(date.Year.ToString(), (date.Year + 400).ToString()) : text;
+		return IsPastDateTimeRange(day) ? text.Replace(date.Year.ToString(), (date.Year + 400).ToString()) : text;
+	}
+
+	bool IsPastDateTimeRange(int day)
+	{
+		return day > (DateTime.MaxValue - m_startDate).Days;
 	}
 
 	public int GetToday()
