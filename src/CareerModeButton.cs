@@ -226,7 +226,10 @@ public class CareerModeButton : MonoBehaviour
 
     void ShowOptions(bool active)
     {
-        Singleton<CareerModeManager>.Instance.CareerModeToLoad = (int)m_id;
+        if (active)
+        {
+            Singleton<CareerModeManager>.Instance.CareerModeToLoad = (int)m_id;
+        }
         m_optionsParent.SetActive(active);
     }
 

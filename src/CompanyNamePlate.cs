@@ -42,6 +42,8 @@ public class CompanyNamePlate : MonoInteractable
     void OnDestroy() 
 	{
 		CareerStatus.s_onBusinessNameChanged -= UpdateText;
+		Destroy(m_texture);
+		Destroy(m_normalMap);
 	}
 
 

@@ -38,6 +38,10 @@ public class Credits : MonoBehaviour
 
 		m_creditsContainerRT = m_creditsContainer as RectTransform;
 
+		if (m_videoPlayer.targetTexture != null)
+		{
+			m_videoPlayer.targetTexture.Release();
+		}
 		RenderTexture renderTexture = new RenderTexture(1920, 1080, 0);
 		renderTexture.Create();
 		m_videoPlayer.targetTexture = renderTexture;

@@ -49,6 +49,7 @@ public abstract class DecorationSwitch : MonoInteractable
 
     void OnEnable()
     {
+        HideActiveDecorations -= HideCurrentActiveDecorations;
         HideActiveDecorations += HideCurrentActiveDecorations;
     }
 

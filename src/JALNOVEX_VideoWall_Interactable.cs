@@ -107,5 +107,6 @@ public class JALNOVEX_VideoWall_Interactable : MonoInteractable
         }
 
         Graphics.CopyTexture(texture, 0, 0, m_targetTexture, 0, 0);
+        Destroy(texture);
     }
 }

@@ -242,7 +242,7 @@ public class NonModularConnector : MonoBehaviour, IInstallingState
         go.transform.localScale = Vector3.one;
 
         Transform start = new GameObject().transform;
-        start.parent = transform;
+        start.parent = m_wires;
         start.localPosition = Vector3.zero;
         start.localEulerAngles = new Vector3(0, 180, 0);
         start.localScale = Vector3.one;

@@ -220,6 +220,7 @@ public class MenuTests : IDisposable
         PlayerPrefs.SetInt("HardModeUnlocked", 1);
         CareerModeButton[] b = Menu(out _, GameMode.FREEBUILD);
         Click(b[2]);
+        Assert.Equal((int)CareerID.eSports, PCBS.Singleton<CareerModeManager>.Instance.CareerModeToLoad);
         Assert.Equal("None: unlocked, options []", Program.ShowCareerButton(b[0]));
         Assert.Equal("eSports: unlocked, expanded, options [new hard], focus New", Program.ShowCareerButton(b[2]));
         Assert.Equal("IT: locked, new, options []", Program.ShowCareerButton(b[3]));

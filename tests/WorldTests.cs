@@ -172,9 +172,13 @@ public class WorldTests : IDisposable
         Assert.Equal("1 blue", shown());
         Program.Interact(wall, PCBSInput.m_action);
         Assert.Equal("0 red", shown());
+        UnityEngine.Object.DestroyImmediate(blue);
+        UnityEngine.Object.DestroyImmediate(UserWallPaper.Get());
         UserWallPaper.s_path = null;
         wall.PresentWallpaper(-1);
         Assert.Equal("0 black", shown());
+        Program.Step();
+        Assert.Null(UnityEngine.Object.FindObjectOfType<Texture2D>());
     }
 
     [Fact]

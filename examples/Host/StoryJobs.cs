@@ -167,19 +167,23 @@ static partial class Program
 
     static void Timer(string[] args)
     {
-        // The scene's timer, asleep until the story has woken and handed itself to it.
-        GameObject panel = null;
-        JobTimer timer = null;
-        EsportsStoryDLC dlc = StoryScene<EsportsStoryDLC>(GameMode.DLC_ESPORTS,
-            s => s.m_jobTimer = timer = Add<JobTimer>(panel = Inactive("Job timer", CommonUI.s_instance.transform)));
+        // The scene's timer, awake before the story has woken and handed itself to it.
+        GameObject ui = null, frozen = null;
+        Text time = null;
+        EsportsStoryDLC dlc = StoryScene<EsportsStoryDLC>(GameMode.DLC_ESPORTS, s =>
+        {
+            GameObject panel = Inactive("Job timer", CommonUI.s_instance.transform);
+            JobTimer timer = s.m_jobTimer = Add<JobTimer>(panel);
+            ui = Child("Timer", panel.transform);
+            frozen = Child("Frozen", ui.transform);
+            time = Add<Text>(Child("Time", ui.transform));
+            Serialized(timer, "m_uiRoot", ui);
+            Serialized(timer, "m_timerText", time);
+            Serialized(timer, "m_normalRoot", Child("Normal", ui.transform));
+            Serialized(timer, "m_frozenRoot", frozen);
+            Activate(panel);
+        });
         dlc.Progression.EasyModeData.FreezeTimers = args.Contains("frozen");
-        GameObject ui = Child("Timer", panel.transform), frozen = Child("Frozen", ui.transform);
-        Text time = Add<Text>(Child("Time", ui.transform));
-        Serialized(timer, "m_uiRoot", ui);
-        Serialized(timer, "m_timerText", time);
-        Serialized(timer, "m_normalRoot", Child("Normal", ui.transform));
-        Serialized(timer, "m_frozenRoot", frozen);
-        Activate(panel);
         dlc.Progression.StartPhase(float.Parse(args[0], CultureInfo.InvariantCulture));
         for (int second = 0; second <= 3; second++)
         {

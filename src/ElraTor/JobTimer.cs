@@ -28,11 +28,12 @@ namespace ElraTor
         public void Initialise (EsportsStoryDLC _owner)
         {
             m_owner = _owner;
+            m_progression = _owner.Progression;
         }
 
         private void Awake ()
         {
-            Show(false);
+            m_uiRoot.SetActive(false);
         }
 
         private void Show (bool _show)

@@ -18,5 +18,11 @@ namespace UnityEngine
         {
             return Pixels() != null;
         }
+
+        // Frees the pixels; Create or the next copy into it makes them again.
+        public void Release()
+        {
+            m_pixels = null;
+        }
     }
 }
