@@ -269,7 +269,7 @@ public class PartDesc : IFilterPropsOwner
 	/// <summary>
 	/// Indexed by ShopID, so entry 0 (None) is the empty string.
 	/// </summary>
-	public static string[] m_shopIDStrings = initShopIDStrings();
+	public static string[] s_shopIDStrings = InitShopIDStrings();
 
 	/// <summary>
 	/// Display names for each Type in enum order. Create and ImportProp use them to parse type
@@ -543,36 +543,29 @@ public class PartDesc : IFilterPropsOwner
 			for (int i = 0; i < list.Count; i += 2)
 			{
 				text += "• ";
-				string text2 = text;
-				text = text2 + list[i] + ": " + list[i + 1] + "\n";
+				text += list[i] + ": " + list[i + 1] + "\n";
 			}
 			return text;
 		}
 	}
 
-	public PartDesc()
+	private static string[] InitShopIDStrings()
 	{
-	}
-
-	private static string[] initShopIDStrings()
-	{
-		// The array is sized from the enum and indexed by ShopID value. The strings match the
-		// PartsShop, WaterShop and PeripheralShop constants.
-		int num = Enum.GetValues(typeof(ShopID)).Length;
-		string[] array = new string[num];
-		array[0] = string.Empty;
-		array[1] = "PARTSSHOP";
-		array[2] = "WATERSHOP";
-		array[3] = "PERIPHERALSHOP";
-		return array;
+		// The array is sized from the enum and indexed by ShopID value.
+		string[] shopIDStrings = new string[Enum.GetValues(typeof(ShopID)).Length];
+		shopIDStrings[0] = string.Empty;
+		shopIDStrings[1] = PartsShop;
+		shopIDStrings[2] = WaterShop;
+		shopIDStrings[3] = PeripheralShop;
+		return shopIDStrings;
 	}
 
 	public static PartDesc Create(string strType, GetString errorStack)
 	{
 		// Turns the type name into its enum index, then builds an empty instance of the mapped
 		// class through its parameterless constructor.
-		int enumFromString = HTMLTableReader.GetEnumFromString(errorStack, s_typeNames, strType);
-		return (PartDesc)Activator.CreateInstance(s_partConcreteTypes[enumFromString]);
+		int typeIndex = HTMLTableReader.GetEnumFromString(errorStack, s_typeNames, strType);
+		return (PartDesc)Activator.CreateInstance(s_partConcreteTypes[typeIndex]);
 	}
 
 	public static ShopCategory GetShopCategory(Type type)
@@ -597,10 +590,8 @@ public class PartDesc : IFilterPropsOwner
 
 	public string GenerateIconRawPath()
 	{
-		string result = string.Empty;
 		// Adds the project folder that matches the asset-bundle flag, plus the ".png" extension.
-		result = ((!m_isInAssetBundle) ? ("Assets/Resources/" + GenerateIconPath() + ".png") : ("Assets/ResourcesInAssetBundles/" + GenerateIconPath() + ".png"));
-		return result;
+		return (!m_isInAssetBundle) ? ("Assets/Resources/" + GenerateIconPath() + ".png") : ("Assets/ResourcesInAssetBundles/" + GenerateIconPath() + ".png");
 	}
 
 	public bool IsOneTimePurchase()
@@ -676,21 +667,17 @@ public class PartDesc : IFilterPropsOwner
 
 	public static bool ReducedHeightInInventory(ShopCategory cat)
 	{
-		bool result;
 		switch (cat)
 		{
 		case ShopCategory.Pipes:
 		case ShopCategory.Cables:
 		case ShopCategory.PipeConnectors:
-			result = true;
-			break;
+			return true;
 		default:
 			// Together with the cases above, returns true for Pipes, Cables, PipeConnectors and
 			// Coolant.
-			result = (cat == ShopCategory.Coolant);
-			break;
+			return cat == ShopCategory.Coolant;
 		}
-		return result;
 	}
 
 	public bool MatchForUpgrade(Type rhsType)
@@ -741,11 +728,11 @@ public class PartDesc : IFilterPropsOwner
 	/// </summary>
 	public virtual void GetShopProps(List<string> props, ShopPropsPurpose purpose)
 	{
-		string text = string.Format("{0}{1}", "LightingType/", m_componentLighting).Localized(false);
-		if (text != string.Empty)
+		string lighting = string.Format("{0}{1}", "LightingType/", m_componentLighting).Localized(false);
+		if (lighting != string.Empty)
 		{
 			props.Add(ScriptLocalization.ShopProp.Lighting);
-			props.Add(text);
+			props.Add(lighting);
 		}
 	}
 
@@ -779,14 +766,13 @@ public class PartDesc : IFilterPropsOwner
 		}
 		if (m_type == Type.CABLE || m_type == Type.PIPES)
 		{
-			string text = (m_type == Type.CABLE) ? (this as PartDescCable).m_colour : (this as PartDescPipe).m_colour;
+			string colours = (m_type == Type.CABLE) ? (this as PartDescCable).m_colour : (this as PartDescPipe).m_colour;
 			// A multi-colour value such as "Red/Black" adds one colour pair per part, each
 			// localized under "Cables/".
-			string[] array = text.Split('/');
-			foreach (string text2 in array)
+			foreach (string colour in colours.Split('/'))
 			{
 				list.Add(ScriptLocalization.Lighting.COLOUR);
-				list.Add(string.Format("{0}{1}", "Cables/", text2).Localized(true));
+				list.Add(string.Format("{0}{1}", "Cables/", colour).Localized(true));
 			}
 		}
 		if (m_type == Type.CABLE)
@@ -869,10 +855,9 @@ public class PartDesc : IFilterPropsOwner
 		// or unknown name.
 		if (name != null)
 		{
-			Dictionary<string, int> dictionary;
 			if (s_importPropIndices == null)
 			{
-				dictionary = new Dictionary<string, int>(33);
+				Dictionary<string, int> dictionary = new Dictionary<string, int>(33);
 				dictionary.Add("Part Type", 0);
 				dictionary.Add("ID", 1);
 				dictionary.Add("Class", 2);
@@ -1030,12 +1015,12 @@ public class PartDesc : IFilterPropsOwner
 					return true;
 				case 26:
 				{
-					string[] array = value.Split('.');
-					int result;
+					string[] versionParts = value.Split('.');
+					int minorVersion;
 					// Only a two-part value with a numeric second part of at least 12 excludes the
 					// part. For example, "1.12" excludes it, while "1.4" or "1.12.1" leave it
 					// unchanged.
-					if (array.Length == 2 && int.TryParse(array[1], out result) && result >= 12)
+					if (versionParts.Length == 2 && int.TryParse(versionParts[1], out minorVersion) && minorVersion >= 12)
 					{
 						m_excludeFromRandomJobs = true;
 					}
