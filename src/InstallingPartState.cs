@@ -54,7 +54,7 @@ public class InstallingPartState : WorkingOnComputerStateBase {
     const float s_movementInstallSpeed = 1F;
     const float s_movementAutoSpeedMod = .8f;
     const float s_screwTouchTolerance = .017f;
-    float m_movementInstallSpeed = 1f;
+    float m_movementInstallSpeed = s_movementInstallSpeed;
 
     /// <summary>
     /// +1 while installing and -1 while uninstalling. It also signs the Tighten amount, so screws
@@ -327,10 +327,10 @@ public class InstallingPartState : WorkingOnComputerStateBase {
     /// </summary>
     void InitUpgrades() {
         if(CareerStatus.Get()) {
-            m_autoStandoff = CareerStatus.Get().IsUpgradeActive("AutoStandOffs");
-            m_oneClickScrew = CareerStatus.Get().IsUpgradeActive("ScrewUpgrade");
-            m_auto = CareerStatus.Get().IsUpgradeActive("AutoBuild");
-            if(CareerStatus.Get().IsUpgradeActive("InstallSpeedUpgrade")) {
+            m_autoStandoff = CareerStatus.Get().IsUpgradeActive(PartDesc.AutoStandOffs);
+            m_oneClickScrew = CareerStatus.Get().IsUpgradeActive(PartDesc.ScrewUpgrade);
+            m_auto = CareerStatus.Get().IsUpgradeActive(PartDesc.AutoBuild);
+            if(CareerStatus.Get().IsUpgradeActive(PartDesc.InstallSpeedUpgrade)) {
                 m_movementInstallSpeed = s_movementAutoSpeedMod;
             }
         }
@@ -422,12 +422,12 @@ public class InstallingPartState : WorkingOnComputerStateBase {
                 // follow-up part id. Power cables are then connected for every member of the
                 // chain.
                 if(m_component == null || string.IsNullOrEmpty(m_component.NextPartIdInCombo)) {
-                    if(m_case && CareerStatus.Get().IsUpgradeActive("InternalAutoConnect")) {
+                    if(m_case && CareerStatus.Get().IsUpgradeActive(PartDesc.InternalAutoConnect)) {
                         for(var c = m_component.FirstComponentInCombo; c != null; c = c.NextComponentInCombo) {
                             m_case.ConnectCables(GameController.Get().GetCableType(), c.GetComponentsInChildren<PowerConnector>(), true);
                         }
                     }
-                    if(m_case && CareerStatus.Get().IsUpgradeActive("AutoConnect")) {
+                    if(m_case && CareerStatus.Get().IsUpgradeActive(PartDesc.AutoConnect)) {
                         m_case.ConnectCables(GameController.Get().GetCableType(), m_case.GetComponentInParent<WorkStation>().m_connectors, true);
                     }
                 }
@@ -584,7 +584,7 @@ public class InstallingPartState : WorkingOnComputerStateBase {
     void AnimateComponentStep() {
         var componentPos = m_slot.GetHomePos() + m_positionOffset;
         if(m_slot.RotatingInstall() && Vector3.Distance(m_component.transform.localEulerAngles, Vector3.zero) > .001f) {
-            m_component.transform.localEulerAngles = Vector3.MoveTowards(m_component.transform.localEulerAngles, Vector3.zero, 120 * Time.deltaTime * (!m_auto ? 1 : s_rotationAutoSpeedMod));
+            m_component.transform.localEulerAngles = Vector3.MoveTowards(m_component.transform.localEulerAngles, Vector3.zero, 120 * Time.deltaTime * (!m_auto ? s_rotationInstallSpeed : s_rotationAutoSpeedMod));
         } else if(Vector3.Distance(m_component.transform.position, componentPos) > .001f) {
             m_component.transform.position = Vector3.MoveTowards(m_component.transform.position, componentPos, 1 * Time.deltaTime * m_movementInstallSpeed);
         } else {
@@ -629,16 +629,16 @@ public class InstallingPartState : WorkingOnComputerStateBase {
         if(m_slot.m_assembly) {
             var slotPos = m_case.transform.TransformPoint(m_slotTargetInCase);
             if(Vector3.Distance(m_slot.transform.position, slotPos) > .001f) {
-                m_slot.transform.position = Vector3.MoveTowards(m_slot.transform.position, slotPos, 1 * Time.deltaTime * (!m_auto ? 1 : s_movementAutoSpeedMod));
+                m_slot.transform.position = Vector3.MoveTowards(m_slot.transform.position, slotPos, 1 * Time.deltaTime * (!m_auto ? s_movementInstallSpeed : s_movementAutoSpeedMod));
                 m_slot.m_assembly.transform.position = m_slot.transform.TransformPoint(m_assemblyOffset);
                 return;
             } 
         }
         var componentPos = m_slot.GetUninstallPosition() + m_positionOffset;
         if(m_slot.RotatingInstall() && Vector3.Distance(m_component.transform.localEulerAngles, m_slot.GetUninstallRotation()) > .001f) {
-            m_component.transform.localEulerAngles = Vector3.MoveTowards(m_component.transform.localEulerAngles, m_slot.GetUninstallRotation(), 120 * Time.deltaTime * (!m_auto ? 1 : s_rotationAutoSpeedMod));
+            m_component.transform.localEulerAngles = Vector3.MoveTowards(m_component.transform.localEulerAngles, m_slot.GetUninstallRotation(), 120 * Time.deltaTime * (!m_auto ? s_rotationInstallSpeed : s_rotationAutoSpeedMod));
         } else if(Vector3.Distance(m_component.transform.position, componentPos) > .001f) {
-            m_component.transform.position = Vector3.MoveTowards(m_component.transform.position, componentPos, 1 * Time.deltaTime * (!m_auto ? 1 : s_movementAutoSpeedMod));
+            m_component.transform.position = Vector3.MoveTowards(m_component.transform.position, componentPos, 1 * Time.deltaTime * (!m_auto ? s_movementInstallSpeed : s_movementAutoSpeedMod));
         } else {
             m_component.transform.position = componentPos;
             m_component.gameObject.SetActive(false);
@@ -679,7 +679,7 @@ public class InstallingPartState : WorkingOnComputerStateBase {
     void AnimateBridgeStep() {
         Vector3 bridgePos = (m_dir > 0 ? m_slot.GetHomePos() : m_slot.GetUninstallPosition()) + m_positionOffset + m_slot.transform.TransformDirection(m_bridgePosition);
         if(m_mGPUBridge && Vector3.Distance(m_mGPUBridge.transform.position, bridgePos) > .001f) {
-            m_mGPUBridge.transform.position = Vector3.MoveTowards(m_mGPUBridge.transform.position, bridgePos, 1 * Time.deltaTime * (m_auto ? s_movementAutoSpeedMod : 1));
+            m_mGPUBridge.transform.position = Vector3.MoveTowards(m_mGPUBridge.transform.position, bridgePos, 1 * Time.deltaTime * (m_auto ? s_movementAutoSpeedMod : s_movementInstallSpeed));
         } else if(m_dir <= 0) {
             if(m_mGPUBridge) {
                 m_mGPUBridge.transform.position = bridgePos;
@@ -698,7 +698,7 @@ public class InstallingPartState : WorkingOnComputerStateBase {
         var goal = m_dir > 0 ? m_pumpHomePos : m_pumpUninstallPos;
         if(m_pump && Vector3.Distance(m_pump.transform.localPosition, goal) > .001f) {
             // The step is scaled by the pump's world x scale, because it moves in local space.
-            m_pump.transform.localPosition = Vector3.MoveTowards(m_pump.transform.localPosition, goal, m_pump.transform.lossyScale.x * 1 * Time.deltaTime * (!m_auto ? 1 : s_movementAutoSpeedMod));
+            m_pump.transform.localPosition = Vector3.MoveTowards(m_pump.transform.localPosition, goal, m_pump.transform.lossyScale.x * 1 * Time.deltaTime * (!m_auto ? s_movementInstallSpeed : s_movementAutoSpeedMod));
         } else {
             if(m_pump) {
                 m_pump.transform.localPosition = goal;
