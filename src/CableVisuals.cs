@@ -116,16 +116,16 @@ public class CableVisuals : MonoBehaviour
 
             // Both plugs follow their end waypoints and shrink to 0.2 of the prefab scale; the
             // null checks skip scaling when nothing is instantiated.
-            Plug s2 = Instantiate(desc.m_start, wayPoints[0]);
-            if (s2)
+            Plug startPlug = Instantiate(desc.m_start, wayPoints[0]);
+            if (startPlug)
             {
-                s2.transform.localScale *= 0.2f;
+                startPlug.transform.localScale *= 0.2f;
             }
 
-            Plug e2 = Instantiate(desc.m_end, wayPoints[wayPoints.Count - 1]);
-            if (e2)
+            Plug endPlug = Instantiate(desc.m_end, wayPoints[wayPoints.Count - 1]);
+            if (endPlug)
             {
-                e2.transform.localScale *= 0.2f;
+                endPlug.transform.localScale *= 0.2f;
             }
         }
 

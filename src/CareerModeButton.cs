@@ -216,7 +216,7 @@ public class CareerModeButton : MonoBehaviour
     {
         if (m_contextManager)
         {
-            m_contextManager.SetContext((CareerID)(m_id != CareerID.None ? (int)m_id : (int)CareerID.None));
+            m_contextManager.SetContext(m_id);
         }
         else
         {

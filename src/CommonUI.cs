@@ -127,15 +127,15 @@ public class CommonUI : MonoBehaviour
     /// second prompt at -100 + 100 + 40 = 40. Under the DLC, only the background is toggled, and
     /// layout is left to the DLC root.
     /// </summary>
-    public static void ShowWorldInteractionInfo(System.Collections.Generic.List<WorldInteraction> m_interactions)
+    public static void ShowWorldInteractionInfo(System.Collections.Generic.List<WorldInteraction> interactions)
     {
         float iconWidths = 0f;
         bool showBackground = false;
         for (int i = 0; i < actions.Length; i++)
         {
-            if (m_interactions != null && i < m_interactions.Count)
+            if (interactions != null && i < interactions.Count)
             {
-                actions[i].SetAction(m_interactions[i]);
+                actions[i].SetAction(interactions[i]);
                 iconWidths += actions[i].GetWidth();
                 showBackground = true;
             }
@@ -151,11 +151,11 @@ public class CommonUI : MonoBehaviour
         else
         {
             // Line the icons up next to each other.
-            if (m_interactions != null && m_interactions.Count > 0)
+            if (interactions != null && interactions.Count > 0)
             {
                 int iconSpacing = 40;
-                float initialX = -(iconWidths + iconSpacing * (m_interactions.Count - 1)) * 0.5f;
-                for (int i = 0; i < m_interactions.Count; i++)
+                float initialX = -(iconWidths + iconSpacing * (interactions.Count - 1)) * 0.5f;
+                for (int i = 0; i < interactions.Count; i++)
                 { 
                     RectTransform rt = actions[i].transform as RectTransform;
                     rt.anchoredPosition = rt.anchoredPosition.WithX(initialX);
