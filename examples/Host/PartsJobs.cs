@@ -1,7 +1,7 @@
 /*
- * Host commands of the parts catalogue and its cables: parts (job 24), cable-preview (job 1),
- * psu-cables (job 23) and plug (job 25). The plug prefabs, the PowerConnector prefab and the
- * cable visuals are engine assets: they are built here and registered with Resources.
+ * Host commands of the parts catalogue and its cables: parts, cable-preview, psu-cables and plug.
+ * The plug prefabs, the PowerConnector prefab and the cable visuals are engine assets: they are
+ * built here and registered with Resources.
  */
 using System;
 using System.Collections.Generic;
